@@ -1,0 +1,9 @@
+/// <summary>
+/// Order defines the ordinals; add new types at the end.
+/// </summary>
+public enum CherryType {
+	
+	RED,
+	YELLOW,
+    GREEN
+}

@@ -1,0 +1,20 @@
+namespace FyberPlugin
+{
+    /// <summary>
+    /// Order defines the ordinals; add new members at the end.
+    /// </summary>
+    public enum UserEthnicity
+    {
+        asian,
+        black,
+        hispanic,
+        indian,
+        middle_eastern,
+        native_american,
+        pacific_islander,
+        white,
+        other
+    }
+
+
+}

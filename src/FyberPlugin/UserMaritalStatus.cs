@@ -1,0 +1,16 @@
+namespace FyberPlugin
+{
+    /// <summary>
+    /// Order defines the ordinals; add new members at the end.
+    /// </summary>
+    public enum UserMaritalStatus
+    {
+        single,
+        relationship,
+        married,
+        divorced,
+        engaged
+    }
+
+
+}

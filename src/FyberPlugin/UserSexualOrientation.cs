@@ -1,0 +1,14 @@
+namespace FyberPlugin
+{
+    /// <summary>
+    /// Order defines the ordinals; add new members at the end.
+    /// </summary>
+    public enum UserSexualOrientation
+    {
+        straight,
+        bisexual,
+        gay,
+        unknown
+    }
+
+}

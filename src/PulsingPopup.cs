@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Loops a breathing scale animation. The shrink callback starts the grow step and the grow
+/// callback starts the shrink step, until startPulse(false) stops it.
+/// </summary>
+public class PulsingPopup : MonoBehaviour 
+{
+	public void startPulse(bool status)
+	{
+		if (status) {
+			gameObject.SetActive(true);
+			startScaleUp();
+		} else {
+			// The tween is stopped before deactivating so the completion callback chain cannot
+			// restart the pulse.
+			iTween.Stop(gameObject);
+			gameObject.SetActive(false);
+		}
+	}
+
+	private void startScaleUp()
+	{
+		Hashtable hash = new Hashtable();
+		// Each target is taken from the current scale. If the loop is restarted mid-tween, the
+		// resting scale drifts by up to 0.2 per axis.
+		hash.Add("x", transform.localScale.x - 0.2f);
+		hash.Add("y", transform.localScale.y - 0.2f);
+		hash.Add("z", transform.localScale.z - 0.2f);
+		hash.Add("time", 0.5f);
+		hash.Add("easetype", iTween.EaseType.easeInBack);
+		hash.Add("onComplete", "onScaledUp");
+		hash.Add("onCompleteTarget", this.gameObject);
+		iTween.ScaleTo(gameObject, hash);	
+	}
+
+	private void onScaledUp()
+	{
+		startScaleDown();
+	}
+
+	private void startScaleDown()
+	{
+		Hashtable hash = new Hashtable();
+		hash.Add("x", transform.localScale.x + 0.2f);
+		hash.Add("y", transform.localScale.y + 0.2f);
+		hash.Add("z", transform.localScale.z + 0.2f);
+		hash.Add("time", 1);
+		hash.Add("easetype", iTween.EaseType.easeOutElastic);
+		hash.Add("onComplete", "onScaledDown");
+		hash.Add("onCompleteTarget", this.gameObject);
+		iTween.ScaleTo(gameObject, hash);	
+	}
+	
+	private void onScaledDown()
+	{
+		startScaleUp();
+	}
+}
