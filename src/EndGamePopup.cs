@@ -448,7 +448,7 @@ public class EndGamePopup : MonoBehaviour
 		// One second is assumed long enough for the screenshot file to be written.
 		yield return new WaitForSeconds(1);
 
-		string pathToImage = Path.Combine(Application.persistentDataPath, screenshotFilename);
+		string pathToImage = System.IO.Path.Combine(Application.persistentDataPath, screenshotFilename);
 		// If the capture has not appeared, only the link and message are shared.
 		if(!File.Exists( pathToImage)) 
 		{

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public enum AD_STATE{ SUCCESS_INITIALIZE,ERROR_INITIALIZE,SUCCESS_CACHED,ERROR_CACHED};
 
 /// <summary>
 /// Starts the Flurry session and manages one cached fullscreen ad for the "onMainMenuBtnPressed"

@@ -120,7 +120,7 @@ public class FriendHighscore : MonoBehaviour
     IEnumerator loadProfileImage(string path)
     {
 				Debug.Log("loadProfileImage");
-        WWW www = new WWW("file://" + Path.Combine(Application.persistentDataPath, path));
+        WWW www = new WWW("file://" + System.IO.Path.Combine(Application.persistentDataPath, path));
         yield return www;
 
         if (string.IsNullOrEmpty(www.error))

@@ -141,7 +141,7 @@ public class FriendScore : MonoBehaviour
     IEnumerator loadProfileImage(string path)
     {
         Debug.Log("loadProfileImage");
-        WWW www = new WWW("file://" + Path.Combine(Application.persistentDataPath, path));
+        WWW www = new WWW("file://" + System.IO.Path.Combine(Application.persistentDataPath, path));
         yield return www;
         
         if (string.IsNullOrEmpty(www.error))
