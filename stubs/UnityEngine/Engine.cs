@@ -79,6 +79,7 @@ namespace UnityEngine
 		{
 			go.asset = true;
 			objects.Remove(go);
+			foreach (Component c in go.components) if (c is MonoBehaviour) behaviours.Remove((MonoBehaviour)c);
 			foreach (Transform t in go.transform) Asset(t.gameObject);
 			return go;
 		}
@@ -186,7 +187,7 @@ namespace UnityEngine
 		{
 			if (batch != null) { batch.Add(c); return; }
 			MonoBehaviour b = c as MonoBehaviour;
-			if (b == null || b.destroyed) return;
+			if (b == null || b.destroyed || b.go.asset) return;
 			if (!behaviours.Contains(b)) behaviours.Add(b);
 			if (!b.awoken && b.go.activeInHierarchy)
 			{

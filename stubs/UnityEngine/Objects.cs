@@ -47,6 +47,15 @@ namespace UnityEngine
 			return Engine.Clone(original, position, rotation);
 		}
 
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> found = new List<Object>();
+			foreach (GameObject go in Engine.objects.ToArray())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components) if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
+			return found.ToArray();
+		}
+
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			foreach (GameObject go in Engine.objects.ToArray())

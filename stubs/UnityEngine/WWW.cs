@@ -42,7 +42,7 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Hashtable headers)
 		{
 			this.url = url;
-			task = Fetch(Target(url), postData, headers);
+			task = Task.Run(() => Fetch(Target(url), postData, headers));
 		}
 
 		static string Target(string url)
@@ -76,7 +76,9 @@ namespace UnityEngine
 			catch (Exception e) { failure = e.Message; }
 		}
 
-		public bool isDone { get { return task.IsCompleted; } }
+		// Frames are stepped faster than real time, so the first look at a request waits for its
+		// answer (at most the client's timeout): to the game every request takes one frame.
+		public bool isDone { get { task.Wait(); return true; } }
 		public string error { get { return isDone ? failure : null; } }
 		public byte[] bytes { get { return isDone ? body : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
