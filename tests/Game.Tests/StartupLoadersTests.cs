@@ -1,0 +1,93 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+public class StartupLoadersTests : GameTest
+{
+	void StartToTitle()
+	{
+		Program.Start(prefsFolder);
+		Engine.Run(3);
+		Assert.Equal(Scenes.GAME, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheBundledBalanceAndMediationReachTheGame()
+	{
+		StartToTitle();
+
+		Assert.Equal(50, Module.SHOULD_PLACE_POWER_UP);
+		Assert.Equal(2.8f, Configuration.MIN_START_SPEED_TUTORIAL);
+		Assert.Equal(700, Upgrades.PRICE_BASE["saveMeCost"]);
+		Assert.Equal(2, Upgrades.REQUIRED_LEVEL["saveMeCost"]);
+		Assert.Equal(5, PowerUp.BASE_GREEN_CHERRY_AMOUNT);
+		Assert.Equal(15000, ((Hashtable)CharacterData.BUGS_DATA["bug2"])["price"]);
+		Assert.Equal(true, ((Hashtable)CharacterData.BUGS_DATA["bug1"])["unlockedDefault"]);
+		Assert.Equal(2500, ProductIds.VALUES["melons4"]);
+		Assert.True(AdsManager.ADS_ENABLED);
+		Assert.Equal(3, AdsManager.NUMBER_OF_CLICKS);
+		Assert.Equal("nativex", AdsManager.AD_PROVIDERS_LIST[1].getProviderName());
+		Assert.True(AdsManager.AD_PROVIDERS_LIST[1].getEnglishOnly());
+		Assert.True(AdsManager.AD_PROVIDERS_LIST[0].getFirstProvider());
+	}
+
+	/// <summary>A server on this machine that answers the balance and mediation requests.</summary>
+	static HttpListener Serve(string balance, string mediation)
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		HttpListener server = new HttpListener();
+		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		server.Start();
+		WWW.Redirect = "http://127.0.0.1:" + port;
+		Task.Run(() =>
+		{
+			while (server.IsListening)
+			{
+				HttpListenerContext c;
+				try { c = server.GetContext(); } catch (Exception) { return; }
+				string path = c.Request.Url.AbsolutePath;
+				string body = path.Contains("game-configuration") ? balance : path.Contains("ad-configuration") ? mediation : null;
+				c.Response.StatusCode = body == null ? 404 : 200;
+				byte[] bytes = Encoding.UTF8.GetBytes(body ?? "");
+				c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				c.Response.Close();
+			}
+		});
+		return server;
+	}
+
+	[Fact]
+	public void TheServersDataComesFirstAndASavedBalanceOutranksTheBundledOne()
+	{
+		string bundled = File.ReadAllText(System.IO.Path.Combine(Resources.Folder, "BalanceData.xml"));
+		string remoteBalance = bundled.Replace("<xpPerLevel>20</xpPerLevel>", "<xpPerLevel>35</xpPerLevel>");
+		string mediation = "<config><adProviders><p><name>Chartboost</name><percent>100</percent></p></adProviders>"
+			+ "<options><enableAds>false</enableAds><numberOfClicks>7</numberOfClicks></options></config>";
+		HttpListener server = Serve(remoteBalance, mediation);
+		try { StartToTitle(); }
+		finally { server.Stop(); WWW.Redirect = null; }
+
+		Assert.Equal(35, Configuration.XP_PER_LEVEL);
+		Assert.Equal(7, AdsManager.NUMBER_OF_CLICKS);
+		Assert.False(AdsManager.ADS_ENABLED);
+		Assert.Equal("chartboost", AdsManager.AD_PROVIDERS_LIST[0].getProviderName());
+
+		// Next launch the servers can't be reached: the saved balance wins over the bundled one.
+		Configuration.XP_PER_LEVEL = 0;
+		PlayerPrefs.Save();
+		Relaunch();
+		StartToTitle();
+		Assert.Equal(35, Configuration.XP_PER_LEVEL);
+		Assert.Equal(3, AdsManager.NUMBER_OF_CLICKS);
+	}
+}
