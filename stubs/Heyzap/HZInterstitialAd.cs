@@ -40,7 +40,8 @@ namespace Heyzap
 			Report( "hide" );
 		}
 
-		static void Report( string adState )
+		/// <summary>Tests: the SDK reports a state (e.g. "available", "audio_starting") to the listener.</summary>
+		public static void Report( string adState )
 		{
 			if( listener != null )
 				listener( adState, Tag );

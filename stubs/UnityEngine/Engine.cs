@@ -30,12 +30,10 @@ namespace UnityEngine
 		/// <summary>A fresh engine: no objects, time zero, PlayerPrefs loaded from the given folder.</summary>
 		public static void Reset(string persistentDataPath)
 		{
-			// What the last engine held is gone: the game's static instances now compare equal to null.
-			foreach (GameObject go in objects)
-			{
-				go.destroyed = true;
-				foreach (Component c in go.components) c.destroyed = true;
-			}
+			// The last engine's objects go as a closing scene does (OnDestroy runs), so the game's
+			// static instances compare equal to null and no handler of theirs stays subscribed.
+			batch = null;
+			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			objects = new List<GameObject>(); behaviours = new List<MonoBehaviour>();
 			coroutines = new List<Coroutine>(); invokes = new List<Pending>();
 			destroyQueue = new List<KeyValuePair<Object, float>>();

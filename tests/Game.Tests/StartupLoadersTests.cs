@@ -1,10 +1,5 @@
-using System;
 using System.Collections;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using GameHost;
 using UnityEngine;
 using Xunit;
@@ -38,34 +33,6 @@ public class StartupLoadersTests : GameTest
 		Assert.True(AdsManager.AD_PROVIDERS_LIST[0].getFirstProvider());
 	}
 
-	/// <summary>A server on this machine that answers the balance and mediation requests.</summary>
-	static HttpListener Serve(string balance, string mediation)
-	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		HttpListener server = new HttpListener();
-		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		server.Start();
-		WWW.Redirect = "http://127.0.0.1:" + port;
-		Task.Run(() =>
-		{
-			while (server.IsListening)
-			{
-				HttpListenerContext c;
-				try { c = server.GetContext(); } catch (Exception) { return; }
-				string path = c.Request.Url.AbsolutePath;
-				string body = path.Contains("game-configuration") ? balance : path.Contains("ad-configuration") ? mediation : null;
-				c.Response.StatusCode = body == null ? 404 : 200;
-				byte[] bytes = Encoding.UTF8.GetBytes(body ?? "");
-				c.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				c.Response.Close();
-			}
-		});
-		return server;
-	}
-
 	[Fact]
 	public void TheServersDataComesFirstAndASavedBalanceOutranksTheBundledOne()
 	{
@@ -73,9 +40,8 @@ public class StartupLoadersTests : GameTest
 		string remoteBalance = bundled.Replace("<xpPerLevel>20</xpPerLevel>", "<xpPerLevel>35</xpPerLevel>");
 		string mediation = "<config><adProviders><p><name>Chartboost</name><percent>100</percent></p></adProviders>"
 			+ "<options><enableAds>false</enableAds><numberOfClicks>7</numberOfClicks></options></config>";
-		HttpListener server = Serve(remoteBalance, mediation);
-		try { StartToTitle(); }
-		finally { server.Stop(); WWW.Redirect = null; }
+		using (new LocalServer(path => path.Contains("game-configuration") ? remoteBalance : path.Contains("ad-configuration") ? mediation : null))
+			StartToTitle();
 
 		Assert.Equal(35, Configuration.XP_PER_LEVEL);
 		Assert.Equal(7, AdsManager.NUMBER_OF_CLICKS);
