@@ -30,7 +30,7 @@ namespace GameHost
 
 			GameObject first = new GameObject("TheFirst");
 			first.AddComponent<global::TheFirst>().nextLevelLoader = next;
-			first.AddComponent<GoalsOperations>();
+			first.AddComponent<GoalsOperations>().xmlData = (TextAsset)Resources.Load("GoalsData");
 			first.AddComponent<Localizer>();
 			first.AddComponent<BalanceLoaderOperations>().xmlData = (TextAsset)Resources.Load("BalanceData");
 			first.AddComponent<AdMediationLoader>().xmlData = (TextAsset)Resources.Load("AdMediation");

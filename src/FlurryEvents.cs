@@ -67,6 +67,7 @@ public class FlurryEvents {
 	public const string FIRST_PURCHASE			= "First Purchase";
 	public const string SECOND_PURCHASE			= "Second Purchase";
 	public const string UPGRADES_MADE			= "Upgrades Made";
+	public const string GOAL_PASSED				= "Goal Passed";
 	
 	/// <summary>
 	/// The event of each upgrade id (see Upgrades.UPGRADE_IDS).

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// All goals in file order, the data of each, and the goals shown in the goal slots.
@@ -33,8 +34,11 @@ public class GoalsData {
 	}
 	
 	/// <summary>
-	/// Reports a passed goal.
+	/// Reports a passed goal to analytics.
 	/// </summary>
 	public static void sendEvent(string id) {
+		Dictionary<string, string> parameters = new Dictionary<string, string>();
+		parameters[FlurryEvents.GOAL_PASSED] = id;
+		FlurryAndroid.logEvent(FlurryEvents.GOAL_PASSED, parameters, false);
 	}
 }

@@ -16,7 +16,7 @@ public class HostTests : GameTest
 
 		foreach (string name in new[] { "TitleMain", "logo", "TapToPlay", "eyes", "mainMenuButton", "friendsButton" })
 			Assert.True(Commands.Find(name) != null, name + " is not active");
-		Assert.Contains("tapToPlayText: tapToPlay", Commands.Screen());
+		Assert.Contains("tapToPlayText: Tap to play", Commands.Screen());
 		Assert.True(Commands.Find("TheFirst") != null, "the services stay for the whole game");
 		Assert.Empty(Engine.Exceptions);
 	}
