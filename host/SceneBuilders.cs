@@ -85,11 +85,18 @@ namespace GameHost
 			title.butterFly = butterfly;
 			foreach (GameObject button in new[] { title.mainMenuButton.gameObject, title.coinButton, title.chooseBugButton, title.friendsButton })
 				button.SetActive(false);
+			// Pinned to the HUD's lower corners, the sides they slide in from.
+			Align(title.mainMenuButton.gameObject, HAlign.Right);
+			Align(title.friendsButton, HAlign.Left);
 			title.logo = kit.Part("logo", title.transform);
 			title.logo.transform.position = new Vector3(0, 9, 0);
 
-			kit.Single<TapToPlay>("TapToPlay");
-			kit.Single<GameHud>("GameHud").gameObject.SetActive(false);
+			// Off the screen's right edge until it slides in to x = 0.
+			kit.Single<TapToPlay>("TapToPlay").transform.position = new Vector3(10, -2, 0);
+			GameHud hud = kit.Single<GameHud>("GameHud");
+			hud.lightningButton = kit.Part("lightningButton", hud.transform);
+			kit.Single<LightningCount>("lightningCount", hud.lightningButton.transform);
+			hud.gameObject.SetActive(false);
 			kit.Single<LevelController>("LevelController");
 			kit.Single<ModulePool>("ModulePool");
 			Prefabs prefabs = kit.Single<Prefabs>("Prefabs");
@@ -105,6 +112,15 @@ namespace GameHost
 			kit.Path("TitleCameraIntro", new Vector3(-3, 3, -8), new Vector3(-1, 2, -5), new Vector3(0.3f, 0.91f, -2.6f));
 			kit.Path("ButterflyPath", new Vector3(0, 0, 0), new Vector3(1, 0.5f, 0), new Vector3(0, 1, 0), new Vector3(-1, 0.5f, 0), new Vector3(0, 0, 0));
 			kit.FillAll();
+		}
+
+		static void Align(GameObject button, HAlign side)
+		{
+			HUDAlign align = button.AddComponent<HUDAlign>();
+			align.hAlign = side;
+			align.vAlign = VAlign.Bottom;
+			align.baseX = 0.7f;
+			align.baseY = 0.7f;
 		}
 
 		/// <summary>The hero chooser: the three heroes along the "ChooseCharArc" path, and its popups.</summary>
@@ -132,7 +148,9 @@ namespace GameHost
 			PopupManager m = kit.Single<PopupManager>("PopupManager");
 			m.hudCam = kit.hud;
 			m.mainMenuPrefab = kit.Prefab("MainMenuPopup", typeof(MainMenuPopup));
+			Inside<MelonsUpdate>(kit, m.mainMenuPrefab, "melons");
 			m.settingsPopupPrefab = kit.Prefab("SettingsMenuPopup", typeof(SettingsMenuPopup));
+			Inside<SoundOnOff>(kit, m.settingsPopupPrefab, "soundButton");
 			m.statisticsPopupPrefab = kit.Prefab("StatisticsPopup", typeof(StatisticsPopup));
 			m.pausePopupPrefab = kit.Prefab("PausePopup", typeof(PausePopup), typeof(PauseGoals));
 			m.continuePopupPrefab = kit.Prefab("ContinuePopup", typeof(ContinuePopup));
@@ -148,6 +166,14 @@ namespace GameHost
 			m.coinSurprisePrefab = kit.Prefab("CoinSurprisePopup");
 			m.chooseBugPopupPrefab = kit.Prefab("ChooseBugPopup");
 			m.friendsPopupPrefab = kit.Prefab("FriendsPopup", typeof(FriendsPopup));
+		}
+
+		/// <summary>A part of a prefab with its own component, fields filled.</summary>
+		static void Inside<T>(Kit kit, GameObject prefab, string name) where T : Component
+		{
+			GameObject go = kit.Part(name, prefab.transform);
+			kit.Fill(go.AddComponent<T>());
+			Engine.Asset(go);
 		}
 	}
 }
