@@ -13,13 +13,16 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
-		Engine.Reset(prefsFolder);
+		Relaunch();
 	}
 
-	/// <summary>Starts the engine again on the same PlayerPrefs folder, as a new launch does.</summary>
+	/// <summary>Starts the engine again on the same PlayerPrefs folder, as a new launch does,
+	/// with the launch flags a new process starts with.</summary>
 	protected void Relaunch()
 	{
 		Engine.Reset(prefsFolder);
+		Configuration.DID_SHOW_FIRST_AD = false;
+		Configuration.SHOW_HOME_BUTTON_AD = false;
 	}
 
 	public void Dispose()

@@ -70,7 +70,6 @@ public class ServicesTests : GameTest
 		StartToTitle();
 		Assert.Equal(0, Logged("Heyzap interstitial Show"));
 
-		Configuration.DID_SHOW_FIRST_AD = false;
 		Application.Quit();
 		Relaunch();
 		StartToTitle();
@@ -78,7 +77,6 @@ public class ServicesTests : GameTest
 		Engine.Run(1);
 		Assert.Equal(1, Logged("Heyzap interstitial Show"));
 
-		Configuration.DID_SHOW_FIRST_AD = false;
 		Configuration.adsRemoved(true);
 		Application.Quit();
 		Relaunch();

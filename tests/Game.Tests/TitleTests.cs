@@ -152,7 +152,7 @@ public class TitleTests : GameTest
 		Program.Start(prefsFolder);
 		Engine.Run(13);
 		Commands.Run("key escape");
-		Assert.Contains("textField: ExitMessage", Commands.Screen());
+		Assert.Contains("textField: " + Localizer.getString("ExitMessage"), Commands.Screen());
 		Commands.Run("tap noButton");
 		Assert.False(Shown("YesNoPopup(Clone)"));
 
