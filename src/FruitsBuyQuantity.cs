@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Sets a store item's quantity label from its product id; ids outside the listed cases leave the
 /// label text untouched, though font and material are still applied.
+/// A tap on a paid item buys one pack of it.
 /// </summary>
 public class FruitsBuyQuantity : MonoBehaviour
 {
@@ -22,6 +23,7 @@ public class FruitsBuyQuantity : MonoBehaviour
                 // The four cherry packs share one localized string and differ only in the count
                 // read from ProductIds.VALUES, so each id must have an entry there.
                 this.fruitsQuantityText.Text = Localizer.getString("buyFruits_cherries", new string[] { ProductIds.VALUES[this.id].ToString() });
+                InteractionUtils.addObject(this.gameObject, "onBuyPressed", this.gameObject, Utils.getCamera("HudCam"));
                 break;
 
             case "melons1":
@@ -29,6 +31,7 @@ public class FruitsBuyQuantity : MonoBehaviour
             case "melons3":
             case "melons4":
                 this.fruitsQuantityText.Text = Localizer.getString("buyFruits_melons", new string[] { ProductIds.VALUES[this.id].ToString() });
+                InteractionUtils.addObject(this.gameObject, "onBuyPressed", this.gameObject, Utils.getCamera("HudCam"));
                 break;
 
             case "melonsRewardedVideo":
@@ -37,5 +40,10 @@ public class FruitsBuyQuantity : MonoBehaviour
                 this.fruitsQuantityText.Text = Localizer.getString("buyFruits_melons", new string[] { "20" });
                 break;
         }
+    }
+
+    private void onBuyPressed()
+    {
+        PurchaseOperations.instance.buyProduct(this.id, 1, null, null);
     }
 }
