@@ -131,15 +131,21 @@ namespace GameHost
 			kit.Input();
 			Popups(kit);
 			ChooseHeroPopup chooser = kit.Single<ChooseHeroPopup>("ChooseHeroPopup");
+			chooser.loadingScreen = kit.Part("loadingScreen", chooser.transform);
+			chooser.loadingScreen.SetActive(false);
+			chooser.upgradesCount = kit.Part("upgradesCount", chooser.transform);
+			chooser.upgradesCountText = kit.Part("upgradesCountText", chooser.upgradesCount.transform).AddComponent<CCText>();
+			// The camera stands camOffset further for each hero; the code walks the arc shifted by
+			// 0.5 in z per hero, so the arc leads from one stand to the next.
 			chooser.characters = new Character[CharacterData.BUGS_IDS.Length];
+			chooser.startCamPoint = new Vector3(0, 1, -4);
+			chooser.camOffset = new Vector3(0, 0, 0.5f);
 			for (int i = 0; i < chooser.characters.Length; i++)
 			{
 				chooser.characters[i] = kit.Part("Bug" + (i + 1)).AddComponent<Character>();
-				chooser.characters[i].transform.position = new Vector3(i * 3, 0, 0);
+				chooser.characters[i].transform.position = chooser.startCamPoint + i * chooser.camOffset + new Vector3(0, -1, 4);
 			}
-			chooser.startCamPoint = new Vector3(0, 1, -4);
-			chooser.camOffset = new Vector3(0, 1, -4);
-			kit.Path("ChooseCharArc", new Vector3(0, 1, -4), new Vector3(1.5f, 1.5f, -4.5f), new Vector3(3, 1, -4));
+			kit.Path("ChooseCharArc", new Vector3(0, 1, -4), new Vector3(1.5f, 1.5f, -3.75f), new Vector3(0, 1, -3.5f));
 			kit.FillAll();
 		}
 
@@ -147,33 +153,24 @@ namespace GameHost
 		{
 			PopupManager m = kit.Single<PopupManager>("PopupManager");
 			m.hudCam = kit.hud;
-			m.mainMenuPrefab = kit.Prefab("MainMenuPopup", typeof(MainMenuPopup));
-			Inside<MelonsUpdate>(kit, m.mainMenuPrefab, "melons");
-			m.settingsPopupPrefab = kit.Prefab("SettingsMenuPopup", typeof(SettingsMenuPopup));
-			Inside<SoundOnOff>(kit, m.settingsPopupPrefab, "soundButton");
+			m.mainMenuPrefab = PopupPrefabs.MainMenu(kit);
+			m.settingsPopupPrefab = PopupPrefabs.Settings(kit);
 			m.statisticsPopupPrefab = kit.Prefab("StatisticsPopup", typeof(StatisticsPopup));
 			m.pausePopupPrefab = kit.Prefab("PausePopup", typeof(PausePopup), typeof(PauseGoals));
 			m.continuePopupPrefab = kit.Prefab("ContinuePopup", typeof(ContinuePopup));
 			m.yesNoPopupPrefab = kit.Prefab("YesNoPopup", typeof(YesNoPopup));
 			m.endGamePopupPrefab = kit.Prefab("EndGamePopup", typeof(EndGamePopup));
-			m.storePopupPrefab = kit.Prefab("StorePopup", typeof(StorePopup));
-			m.upgradesPopupPrefab = kit.Prefab("UpgradesPopup", typeof(UpgradesPopup));
-			m.goalsPopupPrefab = kit.Prefab("GoalsPopup", typeof(GoalsPopup));
-			m.completedGoalsPopupPrefab = kit.Prefab("CompletedGoalsPopup", typeof(CompletedGoalsPopup));
+			m.storePopupPrefab = PopupPrefabs.Store(kit);
+			m.upgradesPopupPrefab = PopupPrefabs.Upgrades(kit);
+			m.goalsPopupPrefab = PopupPrefabs.Goals(kit);
+			m.completedGoalsPopupPrefab = PopupPrefabs.CompletedGoals(kit);
 			m.okPopupPrefab = kit.Prefab("OkPopup", typeof(OkPopup));
 			m.bonusPrefab = kit.Prefab("BonusPopup", typeof(BonusPopup));
 			m.freePopupPrefab = kit.Prefab("FreePopup", typeof(FreePopup));
 			m.coinSurprisePrefab = kit.Prefab("CoinSurprisePopup");
 			m.chooseBugPopupPrefab = kit.Prefab("ChooseBugPopup");
-			m.friendsPopupPrefab = kit.Prefab("FriendsPopup", typeof(FriendsPopup));
+			m.friendsPopupPrefab = PopupPrefabs.Friends(kit);
 		}
 
-		/// <summary>A part of a prefab with its own component, fields filled.</summary>
-		static void Inside<T>(Kit kit, GameObject prefab, string name) where T : Component
-		{
-			GameObject go = kit.Part(name, prefab.transform);
-			kit.Fill(go.AddComponent<T>());
-			Engine.Asset(go);
-		}
 	}
 }
