@@ -43,10 +43,10 @@ public class MenuTests : GameTest
 		for (int i = 0; i < children.GetLength(0); i++)
 			foreach (string close in new[] { "tap closeButton", "key escape" })
 			{
-				Assert.Contains(Text(children[i, 2], children[i, 3]), Do("tap " + children[i, 0]));
+				Assert.Contains(Text(children[i, 2], children[i, 3]), Do("tap " + children[i, 0], "wait 1"));
 				Do(close);
 				Assert.False(Open(children[i, 1] + "(Clone)"), children[i, 1] + " " + close);
-				Assert.True(Open("MainMenuPopup(Clone)"));
+				Assert.True(Open("MainMenuPopup(Clone)") && iTween.Count(Commands.Find("statisticsButton")) > 0, "the menu slides back in");
 			}
 		Do("tap shareButton");
 		Assert.Contains(Debug.History, l => l.StartsWith("NativeShare ShareText"));
