@@ -171,6 +171,5 @@ namespace GameHost
 			m.chooseBugPopupPrefab = kit.Prefab("ChooseBugPopup");
 			m.friendsPopupPrefab = PopupPrefabs.Friends(kit);
 		}
-
 	}
 }
