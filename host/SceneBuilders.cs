@@ -97,11 +97,9 @@ namespace GameHost
 			hud.lightningButton = kit.Part("lightningButton", hud.transform);
 			kit.Single<LightningCount>("lightningCount", hud.lightningButton.transform);
 			hud.gameObject.SetActive(false);
-			kit.Single<LevelController>("LevelController");
+			LevelController level = kit.Single<LevelController>("LevelController");
 			kit.Single<ModulePool>("ModulePool");
-			Prefabs prefabs = kit.Single<Prefabs>("Prefabs");
-			foreach (System.Reflection.FieldInfo f in typeof(Prefabs).GetFields())
-				if (f.FieldType == typeof(GameObject)) f.SetValue(prefabs, Engine.Asset(kit.Part(f.Name)));
+			Track.Build(kit, hud, level, kit.Single<Prefabs>("Prefabs"));
 			kit.Single<BonusSystem>("BonusSystem");
 			kit.Single<MagnetContoller>("MagnetController");
 			kit.Single<LightningController>("LightningController").gameObject.AddComponent<AudioSource>();
@@ -157,9 +155,9 @@ namespace GameHost
 			m.settingsPopupPrefab = PopupPrefabs.Settings(kit);
 			m.statisticsPopupPrefab = kit.Prefab("StatisticsPopup", typeof(StatisticsPopup));
 			m.pausePopupPrefab = kit.Prefab("PausePopup", typeof(PausePopup), typeof(PauseGoals));
-			m.continuePopupPrefab = kit.Prefab("ContinuePopup", typeof(ContinuePopup));
+			m.continuePopupPrefab = kit.Prefab("ContinuePopup", typeof(ContinuePopup), typeof(AudioSource));
 			m.yesNoPopupPrefab = kit.Prefab("YesNoPopup", typeof(YesNoPopup));
-			m.endGamePopupPrefab = kit.Prefab("EndGamePopup", typeof(EndGamePopup));
+			m.endGamePopupPrefab = kit.Prefab("EndGamePopup", typeof(EndGamePopup), typeof(SummaryGoals));
 			m.storePopupPrefab = PopupPrefabs.Store(kit);
 			m.upgradesPopupPrefab = PopupPrefabs.Upgrades(kit);
 			m.goalsPopupPrefab = PopupPrefabs.Goals(kit);

@@ -12,8 +12,20 @@ public class CollisionObject : MonoBehaviour
 	public bool shieldable = false;
 
 	/// <summary>
-	/// Called by Module when its section is reused. The run changes nothing of the obstacle yet.
+	/// Disables itself on first contact, so the bug meets it only once until reset: after the shield
+	/// or a save the run goes on through it.
+	/// </summary>
+	void OnTriggerEnter(Collider other) {
+		if (other.tag == "Player") {
+			collider.enabled = false;
+			LevelController.instance.hitObstacle(this);
+		}
+	}
+
+	/// <summary>
+	/// Called by Module when its section is reused.
 	/// </summary>
 	public void reset() {
+		collider.enabled = true;
 	}
 }
