@@ -77,12 +77,13 @@ namespace GameHost
 			Module easy2 = Section("moduleEasy_2", new[] { "moduleEasy_1" }, new[] { "module_1" }, "moduleTransition", rock);
 			Module normal1 = Section("module_1", new[] { "moduleEasy_1" }, new[] { "module_2" }, "moduleTransition", rock);
 			Module normal2 = Section("module_2", new[] { "moduleEasy_1" }, new[] { "module_1" }, "moduleTransition", rock);
-			Obstacle(kit, easy1, 0);
+			Obstacle(kit, easy1, 0, 2);
 			Obstacle(kit, easy2, 1);
 			Obstacle(kit, normal1, 2);
 			Obstacle(kit, normal2, 1);
-			// A gap in the left lane from z 6 to 12, and a bridge piece that falls in the middle one.
-			Module transition = Section("moduleTransition", new[] { "moduleEasy_1" }, new[] { "module_1" }, "", rock, 6f, 12f);
+			// A gap in the left lane from z 12 to 16, past the trigger halfway (a save puts the bug at the end
+			// of the gap), and a bridge piece that falls in the middle lane.
+			Module transition = Section("moduleTransition", new[] { "moduleEasy_1" }, new[] { "module_1" }, "", rock, 12f, 16f);
 			GameObject piece = kit.Part("bridgePiece", transition.transform);
 			piece.transform.localPosition = new Vector3(0, -0.1f, 10);
 			Box(piece, new Vector3(0.9f, 0.1f, 2f));
@@ -108,8 +109,8 @@ namespace GameHost
 				bool gap = lane == 0 && gapTo > gapFrom;
 				module.pathObj[lane] = Child(root, "path" + lane, new Vector3(lane - 1, 0, 0));
 				module.pathObj[lane].AddComponent<Path>();
-				float[] points = gap ? new[] { 0, gapFrom, (gapFrom + gapTo) / 2, gapTo, Length } : new[] { 0, Length / 2, Length };
-				foreach (float z in points)
+				// Points 2 apart: the gap's inner points are dummies, so are the segments on both sides.
+				for (float z = 0; z <= Length; z += 2)
 					Child(module.pathObj[lane], "point", new Vector3(0, 0, z)).AddComponent<PathPoint>().isDummy = gap && z > gapFrom && z < gapTo;
 				module.fruitObj[lane] = Child(root, "fruits" + lane, new Vector3(lane - 1, 0, 0));
 				module.fruitObj[lane].AddComponent<FruitPath>();
@@ -133,13 +134,17 @@ namespace GameHost
 			return module;
 		}
 
-		/// <summary>An obstacle that is part of the section, in one lane near its end.</summary>
-		static void Obstacle(Kit kit, Module module, int lane)
+		/// <summary>Obstacles that are part of the section, near its end, in the given lanes.</summary>
+		static void Obstacle(Kit kit, Module module, params int[] lanes)
 		{
-			GameObject log = kit.Part("log", module.transform);
-			log.transform.localPosition = new Vector3(lane - 1, 0, 15);
-			Box(log, new Vector3(0.8f, 0.6f, 0.4f));
-			module.collisionObject = new[] { log.AddComponent<CollisionObject>() };
+			module.collisionObject = new CollisionObject[lanes.Length];
+			for (int i = 0; i < lanes.Length; i++)
+			{
+				GameObject log = kit.Part("log", module.transform);
+				log.transform.localPosition = new Vector3(lanes[i] - 1, 0, 15);
+				Box(log, new Vector3(0.8f, 0.6f, 0.4f));
+				module.collisionObject[i] = log.AddComponent<CollisionObject>();
+			}
 		}
 
 		static GameObject Child(GameObject parent, string name, Vector3 localPosition)

@@ -228,17 +228,16 @@ public class LevelController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Moves the bug along the middle lane's nodes; past the last node of a section it goes on to
-	/// the next one, and stops at the end when there is none yet.
+	/// Moves the bug along its lane's nodes; past the last node of a section it goes on to the next
+	/// one, and stops at the end when there is none yet.
 	/// </summary>
 	private void advance(float move) {
 		while (move > 0) {
-			Vector3 from = nodes[nodeIdx].getNode()[1].position;
 			PathNode next = nextNode();
 			if (next == null) {
 				return;
 			}
-			float length = Vector3.Distance(from, next.getNode()[1].position);
+			float length = Vector3.Distance(lanePosition(nodes[nodeIdx]), lanePosition(next));
 			float left = length * (1 - nodeProgress);
 			if (move < left) {
 				nodeProgress += move / length;
