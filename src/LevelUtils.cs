@@ -6,30 +6,24 @@ using UnityEngine;
 public class LevelUtils {
 	
 	/// <summary>
-	/// Experience needed for one level. Each passed goal gives Configuration.XP_PER_LEVEL of it, so
-	/// with 20 a level takes five goals.
-	/// </summary>
-	private const int XP_FOR_NEXT_LEVEL = 100;
-	
-	/// <summary>
-	/// Level 1 with no experience; one more for every XP_FOR_NEXT_LEVEL.
+	/// Level 1 with no goal passed; one more for every Configuration.XP_PER_LEVEL passed goals.
 	/// </summary>
 	public static int getRealLevel() {
-		return 1 + xp() / XP_FOR_NEXT_LEVEL;
+		return 1 + xp() / Configuration.XP_PER_LEVEL;
 	}
 	
 	/// <summary>
 	/// How far (0..1) the player is toward the next level.
 	/// </summary>
 	public static float getPartLevel() {
-		return (float)(xp() % XP_FOR_NEXT_LEVEL) / XP_FOR_NEXT_LEVEL;
+		return (float)(xp() % Configuration.XP_PER_LEVEL) / Configuration.XP_PER_LEVEL;
 	}
 	
 	/// <summary>
 	/// Counts one passed goal toward the next level.
 	/// </summary>
 	public static void passedLevel() {
-		PlayerPrefs.SetInt("xp", xp() + Configuration.XP_PER_LEVEL);
+		PlayerPrefs.SetInt("xp", xp() + 1);
 	}
 	
 	/// <summary>

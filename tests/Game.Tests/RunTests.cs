@@ -18,12 +18,11 @@ public class RunTests : GameTest, IDisposable
 	}
 
 	/// <summary>To GameScene, tap to play, and on through the camera's move to the run.</summary>
-	void Begin(bool tutorialPassed = true, Action setup = null)
+	void Begin(bool tutorialPassed = true)
 	{
 		Program.Start(prefsFolder);
 		UnityEngine.Random.seed = 1;
 		Configuration.tutorialPassed(tutorialPassed);
-		if (setup != null) setup();
 		Engine.Run(3);
 		Commands.Run("tap TapToPlay");
 		Engine.Run(1.6f);
@@ -176,14 +175,16 @@ public class RunTests : GameTest, IDisposable
 	[Fact]
 	public void TheScoreIsMetresAndCherriesTimesTheLevelThatPassedGoalsRaise()
 	{
-		Begin(true, () =>
-		{
-			for (int goal = 0; goal < 5; goal++) LevelUtils.passedLevel();
-			Assert.Equal(2, LevelUtils.getRealLevel());
-			LevelUtils.passedLevel();
-			Assert.Equal(0.2f, LevelUtils.getPartLevel(), 3);
-			Assert.Equal(240, LevelUtils.score(100, 20));
-		});
+		Program.Start(prefsFolder);
+		Engine.Run(3);
+		for (int goal = 0; goal < Configuration.XP_PER_LEVEL; goal++) LevelUtils.passedLevel();
+		Assert.Equal(2, LevelUtils.getRealLevel());
+		LevelUtils.passedLevel();
+		Assert.Equal(1f / Configuration.XP_PER_LEVEL, LevelUtils.getPartLevel(), 3);
+		Assert.Equal(240, LevelUtils.score(100, 20));
+		PlayerPrefs.Save();
+
+		Begin();
 		Engine.Run(3);
 		Assert.Equal(2, Level.multiplier);
 		Assert.Contains("scoreLabel: " + ((int)Level.distancePassed + Level.cherries) * 2, Commands.Screen());

@@ -37,7 +37,7 @@ public class StartupLoadersTests : GameTest
 	public void TheServersDataComesFirstAndASavedBalanceOutranksTheBundledOne()
 	{
 		string bundled = File.ReadAllText(System.IO.Path.Combine(Resources.Folder, "BalanceData.xml"));
-		string remoteBalance = bundled.Replace("<xpPerLevel>20</xpPerLevel>", "<xpPerLevel>35</xpPerLevel>");
+		string remoteBalance = bundled.Replace("<xpPerLevel>4</xpPerLevel>", "<xpPerLevel>35</xpPerLevel>");
 		string mediation = "<config><adProviders><p><name>Chartboost</name><percent>100</percent></p></adProviders>"
 			+ "<options><enableAds>false</enableAds><numberOfClicks>7</numberOfClicks></options></config>";
 		using (new LocalServer(path => path.Contains("game-configuration") ? remoteBalance : path.Contains("ad-configuration") ? mediation : null))
