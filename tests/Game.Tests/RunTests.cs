@@ -74,6 +74,7 @@ public class RunTests : GameTest, IDisposable
 		Assert.Contains("distanceText: " + metres + " m", Commands.Screen());
 		Assert.Contains("scoreText: " + score, Commands.Screen());
 		Assert.Contains(Debug.History, l => l.StartsWith("ADS_ENABLED"));
+		Assert.Contains(Debug.History, l => l.StartsWith("Etcetera askForReview") && l.Contains(Localizer.getString("pleaseReview")));
 		Assert.Empty(Engine.Exceptions);
 	}
 
