@@ -125,6 +125,7 @@ public class MenuTests : GameTest
 		Do("tap magnetDurationBuy");
 		Assert.Equal(1, Configuration.upgrade("magnetDuration"));
 		Assert.Contains("magnetDurationPrice: 2000", Commands.Screen());
+		Assert.Contains(Debug.History, l => l.StartsWith("Flurry logEvent Upgrade Magnet Duration {By Session="));
 		Do("tap lightningBuy");
 		Assert.Equal(1, Configuration.lightnings());
 		Assert.Equal(100, Configuration.cherries());
@@ -181,6 +182,7 @@ public class MenuTests : GameTest
 
 		Do("tap unlockButton");
 		Assert.True(Configuration.unlockedCharacter("bug2") && Open("playButton"));
+		Assert.Contains("Flurry logEvent Character Unlocked {Character Unlocked=Sparky}", Debug.History);
 		Assert.Equal(0, Configuration.cherries());
 		Assert.Contains("charName: Dizzy", Do("tap rightArrow", "wait 1", "tap unlockButton"));
 		Assert.True(Open("StorePopup(Clone)"));
