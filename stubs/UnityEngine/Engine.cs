@@ -37,7 +37,7 @@ namespace UnityEngine
 			objects = new List<GameObject>(); behaviours = new List<MonoBehaviour>();
 			coroutines = new List<Coroutine>(); invokes = new List<Pending>();
 			destroyQueue = new List<KeyValuePair<Object, float>>();
-			scenes.Clear(); touching.Clear(); Exceptions.Clear(); batch = null;
+			scenes.Clear(); touching.Clear(); Exceptions.Clear();
 			pendingLevel = -1; QuitRequested = false; FrameCount = 0;
 			Time.Reset(); Input.Reset(); Debug.History.Clear(); Resources.Reset(); AudioListener.volume = 1f;
 			Application.persistentDataPath = persistentDataPath;
@@ -96,7 +96,7 @@ namespace UnityEngine
 			Time.Advance(FrameTime);
 			Input.NextFrame();
 			foreach (MonoBehaviour b in behaviours.ToArray())
-				if (!b.started && b.awoken && Runs(b)) { b.started = true; Run(b, "Start"); }
+				if (!b.started && b.awoken && Runs(b)) { b.started = true; Call(b, "Start", null, true); }
 			foreach (Coroutine c in coroutines.ToArray())
 				if (!c.done && Ready(c)) Advance(c);
 			coroutines.RemoveAll(c => c.done);
@@ -122,17 +122,12 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.started && Runs(b)) Call(b, message, null, false);
 		}
-		static void Run(MonoBehaviour b, string message)
-		{
-			object r = Invoke(b, message, null);
-			if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r);
-		}
 
 		// ---- messages ----
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		internal static MethodInfo Find(Type type, string name, bool withArg)
 		{
-			string key = type.FullName + ":" + name + ":" + withArg;
+			var key = (type, name, withArg);
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found)) return found;
 			for (Type t = type; t != null && found == null && t != typeof(MonoBehaviour); t = t.BaseType)
