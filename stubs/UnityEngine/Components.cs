@@ -39,8 +39,6 @@ namespace UnityEngine
 	}
 	public class MeshRenderer : Renderer { }
 
-	public class Shader : Object { }
-
 	public class Material : Object
 	{
 		readonly Dictionary<string, object> props = new Dictionary<string, object>();
@@ -64,16 +62,9 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0];
-		public Vector2[] uv = new Vector2[0];
 		public Color[] colors = new Color[0];
 		public int[] triangles = new int[0];
-		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
-		public void RecalculateBounds() { }
-	}
-	public class MeshFilter : Component
-	{
-		public Mesh sharedMesh;
-		public Mesh mesh { get { return sharedMesh ?? (sharedMesh = new Mesh()); } set { sharedMesh = value; } }
+		public void Clear() { vertices = new Vector3[0]; colors = new Color[0]; triangles = new int[0]; }
 	}
 
 	public class Collider : Component
@@ -95,7 +86,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
+		public float fieldOfView = 60f, orthographicSize = 5f;
 		public bool orthographic;
 		public static Camera main
 		{
@@ -114,13 +105,6 @@ namespace UnityEngine
 			Vector3 local = new Vector3((p.x / Screen.width * 2f - 1f) * h * aspect, (p.y / Screen.height * 2f - 1f) * h, p.z);
 			return transform.position + transform.rotation * local;
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-			float h = HalfHeight(local.z), aspect = (float)Screen.width / Screen.height;
-			if (h == 0) return new Vector3(Screen.width / 2f, Screen.height / 2f, local.z);
-			return new Vector3((local.x / (h * aspect) + 1f) * Screen.width / 2f, (local.y / h + 1f) * Screen.height / 2f, local.z);
-		}
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			Vector3 near = ScreenToWorldPoint(new Vector3(p.x, p.y, orthographic ? 0f : 1f));
@@ -136,7 +120,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, mute;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void PlayScheduled(double time) { Play(); }

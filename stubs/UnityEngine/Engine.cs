@@ -342,7 +342,7 @@ namespace UnityEngine
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
 			GameObject dst = new GameObject(src.name);
-			dst.self = src.self; dst.tag = src.tag; dst.layer = src.layer;
+			dst.self = src.self; dst.tag = src.tag;
 			map[src] = dst;
 			foreach (Component c in src.components)
 			{

@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float timeScale = 1f;
 		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get { return Engine.FrameCount; } }
 		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0f; timeScale = 1f; }
 		internal static void Advance(float dt)
 		{
@@ -89,7 +88,6 @@ namespace UnityEngine
 		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -128,7 +126,7 @@ namespace UnityEngine
 		}
 		static Touch Make(TouchPhase phase, Vector2 p, Vector2 d)
 		{
-			return new Touch { phase = phase, position = p, deltaPosition = d, deltaTime = Engine.FrameTime, tapCount = 1 };
+			return new Touch { phase = phase, position = p, deltaPosition = d, deltaTime = Engine.FrameTime };
 		}
 		static void Queue(GameObject target, params Touch[] frames)
 		{
@@ -222,7 +220,6 @@ namespace UnityEngine
 		/// <summary>Every line logged since the engine was reset, for the tests.</summary>
 		public static readonly List<string> History = new List<string>();
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 		static void Write(string line) { History.Add(line); Console.WriteLine(line); }
 	}
@@ -274,8 +271,6 @@ namespace UnityEngine
 			return values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
 		}
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
