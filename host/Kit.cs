@@ -18,8 +18,8 @@ namespace GameHost
 		/// <summary>An object with a blank renderer and a collider, so it can be seen and touched.</summary>
 		public GameObject Part(string name, Transform parent = null)
 		{
-			GameObject go = Root(name);
-			if (parent != null) { roots.Remove(go); go.transform.parent = parent; go.transform.localPosition = Vector3.zero; }
+			GameObject go = parent == null ? Root(name) : new GameObject(name);
+			if (parent != null) { go.transform.parent = parent; go.transform.localPosition = Vector3.zero; }
 			go.AddComponent<MeshRenderer>().sharedMaterial = new Material(name);
 			go.AddComponent<BoxCollider>();
 			return go;
@@ -62,13 +62,18 @@ namespace GameHost
 			go.AddComponent<SwipeDetect>();
 		}
 
-		/// <summary>A prefab: an asset tree with one component, its fields filled; Instantiate copies it.</summary>
-		public GameObject Prefab(string name, params Type[] components)
+		/// <summary>A prefab: an asset tree with its components, its fields filled; Instantiate copies it.</summary>
+		public GameObject Prefab(string name, params Type[] components) { return Prefab(name, null, components); }
+
+		/// <summary>A prefab whose parts (what goes with its components) are added before every field
+		/// still unset is filled.</summary>
+		public GameObject Prefab(string name, Action<GameObject> parts, params Type[] components)
 		{
 			GameObject go = Part(name);
 			roots.Remove(go);
 			foreach (Type t in components) go.AddComponent(t);
-			foreach (MonoBehaviour c in go.GetComponents<MonoBehaviour>()) Fill(c);
+			if (parts != null) parts(go);
+			foreach (MonoBehaviour c in go.GetComponentsInChildren<MonoBehaviour>(true)) Fill(c);
 			return Engine.Asset(go);
 		}
 

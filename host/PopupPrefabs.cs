@@ -14,10 +14,7 @@ namespace GameHost
 		/// still unset is filled.</summary>
 		static GameObject Prefab<T>(Kit kit, string name, Action<T> parts) where T : MonoBehaviour
 		{
-			GameObject go = kit.Prefab(name);
-			parts(go.AddComponent<T>());
-			foreach (MonoBehaviour c in go.GetComponentsInChildren<MonoBehaviour>(true)) kit.Fill(c);
-			return Engine.Asset(go);
+			return kit.Prefab(name, go => parts(go.GetComponent<T>()), typeof(T));
 		}
 
 		static T Part<T>(Kit kit, string name, Component parent) where T : Component
