@@ -25,6 +25,20 @@ public abstract class GameTest : IDisposable
 		Configuration.SHOW_HOME_BUTTON_AD = false;
 	}
 
+	/// <summary>Starts the game through the host and runs until GameScene is loaded.</summary>
+	protected void StartToTitle()
+	{
+		GameHost.Program.Start(prefsFolder);
+		Engine.Run(3);
+		Assert.Equal(Scenes.GAME, Application.loadedLevelName);
+	}
+
+	/// <summary>Whether an active object of that name is on screen.</summary>
+	protected static bool Shown(string name)
+	{
+		return GameHost.Commands.Find(name) != null;
+	}
+
 	public void Dispose()
 	{
 		if (Directory.Exists(prefsFolder)) Directory.Delete(prefsFolder, true);

@@ -24,8 +24,6 @@ public class MenuTests : GameTest
 	}
 
 	static string Text(string name, string key, params string[] args) { return name + ": " + Localizer.getString(key, args).Replace("\n", " / "); }
-	static bool Open(string name) { return Commands.Find(name) != null; }
-
 	static List<string> ToUpgrades() { return Do("tap mainMenuButton", "tap chooseHeroButton", "wait 2", "tap upgradesButton"); }
 
 	[Fact]
@@ -45,13 +43,13 @@ public class MenuTests : GameTest
 			{
 				Assert.Contains(Text(children[i, 2], children[i, 3]), Do("tap " + children[i, 0], "wait 1"));
 				Do(close);
-				Assert.False(Open(children[i, 1] + "(Clone)"), children[i, 1] + " " + close);
-				Assert.True(Open("MainMenuPopup(Clone)") && iTween.Count(Commands.Find("statisticsButton")) > 0, "the menu slides back in");
+				Assert.False(Shown(children[i, 1] + "(Clone)"), children[i, 1] + " " + close);
+				Assert.True(Shown("MainMenuPopup(Clone)") && iTween.Count(Commands.Find("statisticsButton")) > 0, "the menu slides back in");
 			}
 		Do("tap shareButton");
 		Assert.Contains(Debug.History, l => l.StartsWith("NativeShare ShareText"));
 		Do("key escape");
-		Assert.False(Open("MainMenuPopup(Clone)"));
+		Assert.False(Shown("MainMenuPopup(Clone)"));
 	}
 
 	[Fact]
@@ -60,17 +58,17 @@ public class MenuTests : GameTest
 		Start();
 		Assert.Contains(Text("completedGoalsText", "completedGoals_completedGoals"), Do("tap mainMenuButton", "tap goalsButton", "tap completedGoalsButton"));
 		Do("key escape");
-		Assert.False(Open("CompletedGoalsPopup(Clone)"));
-		Assert.True(Open("GoalsPopup(Clone)"));
+		Assert.False(Shown("CompletedGoalsPopup(Clone)"));
+		Assert.True(Shown("GoalsPopup(Clone)"));
 		Do("key escape");
-		Assert.False(Open("GoalsPopup(Clone)"));
+		Assert.False(Shown("GoalsPopup(Clone)"));
 
 		// The free popup has no Escape of its own, and the store under it waits.
 		Assert.Contains(Text("titleText", "freePopup_title"), Do("tap buyFruitsButton", "send StorePopup(Clone) onFreePressed", "key escape"));
-		Assert.True(Open("StorePopup(Clone)"));
+		Assert.True(Shown("StorePopup(Clone)"));
 		Do("tap closeButton", "key escape");
-		Assert.False(Open("FreePopup(Clone)") || Open("StorePopup(Clone)"));
-		Assert.True(Open("MainMenuPopup(Clone)"));
+		Assert.False(Shown("FreePopup(Clone)") || Shown("StorePopup(Clone)"));
+		Assert.True(Shown("MainMenuPopup(Clone)"));
 	}
 
 	[Fact]
@@ -81,7 +79,7 @@ public class MenuTests : GameTest
 		Start();
 		Assert.Equal(0f, AudioListener.volume);
 		Do("tap mainMenuButton", "tap settingsButton");
-		Assert.True(Open("soundOff") && !Open("soundOn"));
+		Assert.True(Shown("soundOff") && !Shown("soundOn"));
 	}
 
 	[Fact]
@@ -90,7 +88,7 @@ public class MenuTests : GameTest
 		Start();
 		Assert.Contains(Text("textField", "youHaveNoPermission"), Do("tap mainMenuButton", "tap buyFruitsButton", "tap cherries2"));
 		Do("tap okButton");
-		Assert.False(Open("OkPopup(Clone)"));
+		Assert.False(Shown("OkPopup(Clone)"));
 
 		GoogleIABManager.billingSupported();
 		Do("tap cherries2");
@@ -131,10 +129,10 @@ public class MenuTests : GameTest
 		Assert.Equal(100, Configuration.cherries());
 
 		Do("tap magnetDurationBuy");
-		Assert.True(Open("StorePopup(Clone)"));
+		Assert.True(Shown("StorePopup(Clone)"));
 		Assert.Equal(1, Configuration.upgrade("magnetDuration"));
 		Do("key escape", "key escape");
-		Assert.False(Open("UpgradesPopup(Clone)"));
+		Assert.False(Shown("UpgradesPopup(Clone)"));
 	}
 
 	[Fact]
@@ -147,7 +145,7 @@ public class MenuTests : GameTest
 		Do("tap magnetDurationBuy");
 		Assert.Equal(5, Configuration.upgrade("magnetDuration"));
 		Assert.Equal(0, Configuration.cherries());
-		Assert.True(Open("maxIcon") && !Open("magnetDurationBuy"));
+		Assert.True(Shown("maxIcon") && !Shown("magnetDurationBuy"));
 	}
 
 	[Fact]
@@ -158,7 +156,7 @@ public class MenuTests : GameTest
 		Assert.Contains("lockedCountText: 1", Do("tap mainMenuButton"));
 		Assert.Contains("upgradesCountText: 1", Do("tap chooseHeroButton", "wait 2"));
 		Do("tap upgradesButton", "tap lightningDurationBuy", "key escape");
-		Assert.False(Open("upgradesCount"));
+		Assert.False(Shown("upgradesCount"));
 	}
 
 	[Fact]
@@ -181,11 +179,11 @@ public class MenuTests : GameTest
 		foreach (string bug in CharacterData.BUGS_IDS) ((Hashtable)CharacterData.BUGS_DATA[bug])["levelReq"] = 1;
 
 		Do("tap unlockButton");
-		Assert.True(Configuration.unlockedCharacter("bug2") && Open("playButton"));
+		Assert.True(Configuration.unlockedCharacter("bug2") && Shown("playButton"));
 		Assert.Contains("Flurry logEvent Character Unlocked {Character Unlocked=Sparky}", Debug.History);
 		Assert.Equal(0, Configuration.cherries());
 		Assert.Contains("charName: Dizzy", Do("tap rightArrow", "wait 1", "tap unlockButton"));
-		Assert.True(Open("StorePopup(Clone)"));
+		Assert.True(Shown("StorePopup(Clone)"));
 		Configuration.melons(50);
 		Do("key escape", "tap unlockButton");
 		Assert.True(Configuration.unlockedCharacter("bug3"));
@@ -210,7 +208,7 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { "positionText: 1", "nameText: Ann", "scoreText: 900", "positionText: 2", "nameText: Me", "scoreText: 300" },
 			rows.FindAll(l => l.StartsWith("positionText") || l.StartsWith("nameText") || l.StartsWith("scoreText")));
 		Do("key escape");
-		Assert.False(Open("FriendsPopup(Clone)"));
+		Assert.False(Shown("FriendsPopup(Clone)"));
 	}
 
 	[Fact]

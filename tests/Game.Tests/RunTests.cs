@@ -9,7 +9,6 @@ public class RunTests : GameTest, IDisposable
 {
 	static LevelController Level { get { return LevelController.instance; } }
 	static Vector3 Bug { get { return Level.character.transform.position; } }
-	static bool Shown(string name) { return Commands.Find(name) != null; }
 
 	void IDisposable.Dispose()
 	{
@@ -176,8 +175,7 @@ public class RunTests : GameTest, IDisposable
 	[Fact]
 	public void TheScoreIsMetresAndCherriesTimesTheLevelThatPassedGoalsRaise()
 	{
-		Program.Start(prefsFolder);
-		Engine.Run(3);
+		StartToTitle();
 		for (int goal = 0; goal < Configuration.XP_PER_LEVEL; goal++) LevelUtils.passedLevel();
 		Assert.Equal(2, LevelUtils.getRealLevel());
 		LevelUtils.passedLevel();

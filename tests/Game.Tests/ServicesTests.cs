@@ -5,12 +5,6 @@ using Xunit;
 
 public class ServicesTests : GameTest
 {
-	void StartToTitle()
-	{
-		Program.Start(prefsFolder);
-		Engine.Run(3);
-	}
-
 	int Logged(string start)
 	{
 		return Debug.History.FindAll(l => l.StartsWith(start)).Count;

@@ -8,9 +8,7 @@ public class StartupDataTests : GameTest
 {
 	void StartUntilGameScene()
 	{
-		Program.Start(prefsFolder);
-		Engine.Run(3);
-		Assert.Equal(Scenes.GAME, Application.loadedLevelName);
+		StartToTitle();
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -6,13 +6,6 @@ using Xunit;
 
 public class StartupLoadersTests : GameTest
 {
-	void StartToTitle()
-	{
-		Program.Start(prefsFolder);
-		Engine.Run(3);
-		Assert.Equal(Scenes.GAME, Application.loadedLevelName);
-	}
-
 	[Fact]
 	public void TheBundledBalanceAndMediationReachTheGame()
 	{

@@ -8,7 +8,6 @@ public class TitleTests : GameTest
 	static readonly Vector3 EndPose = new Vector3(0.3f, 0.91f, -2.6f);
 
 	static bool Near(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) < 0.01f; }
-	static bool Shown(string name) { return Commands.Find(name) != null; }
 
 	[Fact]
 	public void TapsReachTheirHandlerOnlyWhileRegisteredAndInteractionIsOn()
