@@ -1,4 +1,4 @@
-// The host's typed commands: tap NAME, key escape, swipe left|right|up|down, wait SECONDS,
+// The host's typed commands: tap NAME (an object, else a GUI button's text), key escape, swipe left|right|up|down, wait SECONDS,
 // send NAME METHOD [ARG], screen, quit.
 using System;
 using System.Collections.Generic;
@@ -18,9 +18,11 @@ namespace GameHost
 			switch (words[0])
 			{
 				case "tap":
-					GameObject target = words.Length > 1 ? Find(line.Trim().Substring(4).Trim()) : null;
-					if (target == null) { output.Add("no active object named " + (words.Length > 1 ? words[1] : "")); break; }
-					Input.Tap(target);
+					string name = words.Length > 1 ? line.Trim().Substring(4).Trim() : "";
+					GameObject target = Find(name);
+					if (target != null) Input.Tap(target);
+					else if (GUILayout.Drawn.Contains(name)) GUILayout.Tap(name);
+					else { output.Add("no active object or GUI button named " + name); break; }
 					Frames(3);
 					break;
 				case "key":
@@ -88,6 +90,7 @@ namespace GameHost
 				if (!string.IsNullOrEmpty(text) && (!(c is Renderer) && (c.renderer == null || c.renderer.enabled)))
 					lines.Add(c.name + ": " + text.Replace("\n", " / "));
 			}
+			foreach (string button in GUILayout.Drawn) lines.Add("GUI button: " + button);
 			return lines;
 		}
 	}

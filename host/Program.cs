@@ -15,17 +15,19 @@ namespace GameHost
 			return string.IsNullOrEmpty(folder) ? System.IO.Path.Combine(Directory.GetCurrentDirectory(), "PlayerPrefs") : folder;
 		}
 
-		/// <summary>A fresh engine with the game's four scenes, the first one loaded.</summary>
-		public static void Start(string prefsFolder)
+		/// <summary>A fresh engine with the game's four scenes, the first one loaded; or with the
+		/// OpenUDID demo scene alone, when that is the scene asked for.</summary>
+		public static void Start(string prefsFolder, string scene = null)
 		{
 			Engine.Reset(prefsFolder);
-			SceneBuilders.Register();
+			if (scene == "OpenUDIDDemo") Engine.AddScene(scene, SceneBuilders.OpenUDIDDemo);
+			else SceneBuilders.Register();
 			Engine.LoadScene(0);
 		}
 
-		public static int Main()
+		public static int Main(string[] args)
 		{
-			Start(PrefsFolder());
+			Start(PrefsFolder(), args.Length > 0 ? args[0] : null);
 			string line;
 			while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 				foreach (string output in Commands.Run(line)) Console.WriteLine(output);

@@ -14,6 +14,13 @@ namespace GameHost
 			Engine.AddScene(Scenes.CHOOSE_HERO, ChooseHeroScene);
 		}
 
+		/// <summary>The OpenUDID demo, outside the build order: the demo component and its camera.</summary>
+		public static void OpenUDIDDemo()
+		{
+			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+			new GameObject("OpenUDIDDemo").AddComponent<Cshp_Demo_OpenUDID>();
+		}
+
 		static void TheZero()
 		{
 			new GameObject("TheZero").AddComponent<global::TheZero>();

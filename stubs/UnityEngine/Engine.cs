@@ -39,7 +39,7 @@ namespace UnityEngine
 			destroyQueue = new List<KeyValuePair<Object, float>>();
 			scenes.Clear(); touching.Clear(); Exceptions.Clear();
 			pendingLevel = -1; QuitRequested = false; FrameCount = 0;
-			Time.Reset(); Input.Reset(); Debug.History.Clear(); Resources.Reset(); AudioListener.volume = 1f;
+			Time.Reset(); Input.Reset(); GUILayout.Reset(); Debug.History.Clear(); Resources.Reset(); AudioListener.volume = 1f;
 			Application.persistentDataPath = persistentDataPath;
 			Application.loadedLevel = -1;
 			PlayerPrefs.Load();
@@ -105,6 +105,7 @@ namespace UnityEngine
 			Each("Update");
 			Triggers();
 			Each("LateUpdate");
+			GUILayout.Frame(() => Each("OnGUI"));
 			AsyncOperation.StepAll();
 			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
 				if (d.Value <= Time.time && destroyQueue.Remove(d)) DestroyNow(d.Key);

@@ -232,10 +232,25 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		// Nothing is drawn, so no button is ever pressed.
+		// Nothing is drawn: a button remembers its text, and is pressed in the frame after Tap(text).
+		static string tapped, pressed;
+		static List<string> drawing = new List<string>();
+		/// <summary>The texts of the buttons drawn in the last frame.</summary>
+		public static List<string> Drawn { get; private set; } = new List<string>();
+
 		public static void BeginArea(Rect area) { }
 		public static void EndArea() { }
-		public static bool Button(string text) { return false; }
+		public static bool Button(string text) { drawing.Add(text); return text == pressed; }
+
+		/// <summary>Host and tests: the button with that text is pressed in the next frame.</summary>
+		public static void Tap(string text) { tapped = text; }
+		internal static void Frame(Action onGUI)
+		{
+			pressed = tapped; tapped = null;
+			onGUI();
+			Drawn = drawing; drawing = new List<string>(); pressed = null;
+		}
+		internal static void Reset() { tapped = pressed = null; drawing = new List<string>(); Drawn = new List<string>(); }
 	}
 
 	public static class StaticBatchingUtility

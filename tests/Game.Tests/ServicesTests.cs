@@ -98,12 +98,18 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void TheOpenUdidDemoShowsTheDeviceId()
+	public void TheOpenUdidDemoShowsTheDeviceIdUnderEachSetting()
 	{
-		Cshp_Demo_OpenUDID demo = new GameObject("Demo").AddComponent<Cshp_Demo_OpenUDID>();
-		Engine.Step();
+		Program.Start(prefsFolder, "OpenUDIDDemo");
+		Commands.Run("wait 1");
+		string id = OpenUDID.value();
+		Assert.NotEmpty(id);
+		Assert.Contains("OpenUDIDDemo: My iOS Device's Open UDID:   " + id, Commands.Screen());
+		Assert.Contains("GUI button: Set Opt Out, then Get Value", Commands.Screen());
 
-		Assert.EndsWith(OpenUDID.value(), demo.guiText.text);
-		Assert.NotEmpty(OpenUDID.value());
+		Commands.Run("tap Set Opt Out, then Get Value");
+		Assert.Contains("OpenUDIDDemo: My iOS Device's Open UDID after opting out:   ", Commands.Screen());
+		Commands.Run("tap Set Dont Opt Out, then Get Value");
+		Assert.Contains("OpenUDIDDemo: My iOS Device's Open UDID after opting in:   " + id, Commands.Screen());
 	}
 }
