@@ -1,5 +1,5 @@
 // The host's typed commands: tap NAME, key escape, swipe left|right|up|down, wait SECONDS,
-// send NAME METHOD [ARG], screen, quit.
+// send NAME METHOD [ARG], screen, background, foreground, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -48,11 +48,16 @@ namespace GameHost
 				case "screen":
 					output.AddRange(Screen());
 					break;
+				case "background":
+				case "foreground":
+					Engine.Pause(words[0] == "background");
+					Frames(3);
+					break;
 				case "quit":
 					Application.Quit();
 					break;
 				default:
-					output.Add("commands: tap NAME, key escape, swipe left|right|up|down, wait SECONDS, send NAME METHOD [ARG], screen, quit");
+					output.Add("commands: tap NAME, key escape, swipe left|right|up|down, wait SECONDS, send NAME METHOD [ARG], screen, background, foreground, quit");
 					break;
 			}
 			return output;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player loop, scene loading and Instantiate. Not part of the engine's
-// API: the host and the tests call Engine.Reset, Engine.AddScene and Engine.Step to run the game.
+// API: the host and the tests call Engine.Reset, Engine.AddScene and Engine.Step to run the game, and
+// Engine.Pause when the app leaves or reopens.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -41,6 +42,7 @@ namespace UnityEngine
 			pendingLevel = -1; QuitRequested = false; FrameCount = 0;
 			Time.Reset(); Input.Reset(); Debug.History.Clear(); Resources.Reset(); AudioListener.volume = 1f;
 			Application.persistentDataPath = persistentDataPath;
+			Application.systemLanguage = Application.Language(Environment.GetEnvironmentVariable("LANG"));
 			Application.loadedLevel = -1;
 			PlayerPrefs.Load();
 		}
@@ -115,6 +117,12 @@ namespace UnityEngine
 		public static void Run(float seconds)
 		{
 			for (int i = Mathf.CeilToInt(seconds / FrameTime); i > 0 && !QuitRequested; i--) Step();
+		}
+
+		/// <summary>The app leaves (true) or reopens (false): OnApplicationPause reaches every active behaviour.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.awoken && Runs(b)) Call(b, "OnApplicationPause", paused, false);
 		}
 
 		static bool Runs(MonoBehaviour b) { return !b.destroyed && b.enabled && b.go.activeInHierarchy; }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's static services: Time, Application, Input, Screen, SystemInfo,
 // RenderSettings, Resources, Physics, Debug, Gizmos, GUILayout, PlayerPrefs (saved to a file) and
 // scene loading. Input, Resources and the settings here also take calls from the host and the tests.
+// Application.systemLanguage follows the LANG environment variable.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,8 +40,15 @@ namespace UnityEngine
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; }
 		public static string persistentDataPath { get; internal set; }
-		/// <summary>The device's language; the host and the tests may set it.</summary>
+		/// <summary>The device's language: the LANG environment variable's (de_DE.UTF-8 is German) at each
+		/// start, English when unset or unknown; tests may set it.</summary>
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
+		const string LanguageCodes = "af ar eu be bg ca zh cs da nl en et fo fi fr de el he hu is id it ja ko lv lt no pl pt ro ru sh sk sl es sv th tr uk vi";
+		internal static SystemLanguage Language(string lang)
+		{
+			int i = Array.IndexOf(LanguageCodes.Split(' '), (lang ?? "").Split('_', '.', '@')[0].ToLowerInvariant());
+			return i < 0 ? SystemLanguage.English : (SystemLanguage)i;
+		}
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isWebPlayer { get { return false; } }

@@ -119,6 +119,10 @@ public class RunTests : GameTest, IDisposable
 		Assert.False(Level.paused);
 		Assert.True(Level.distancePassed > distance);
 		Assert.True(MagnetContoller.instance.hasMagnet);
+
+		Commands.Run("background");
+		Assert.True(Shown("PausePopup(Clone)"));
+		Assert.Contains("Flurry logEvent Exit {Screen=Main Screen}", Debug.History);
 	}
 
 	[Fact]

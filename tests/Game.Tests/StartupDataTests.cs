@@ -34,15 +34,17 @@ public class StartupDataTests : GameTest
 	[Fact]
 	public void ALanguageWithoutAFileGetsEnglishAndTheDailyReminder()
 	{
-		Application.systemLanguage = SystemLanguage.German;
+		string lang = System.Environment.GetEnvironmentVariable("LANG");
+		System.Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
 		try
 		{
 			StartUntilGameScene();
 		}
 		finally
 		{
-			Application.systemLanguage = SystemLanguage.English;
+			System.Environment.SetEnvironmentVariable("LANG", lang);
 		}
+		Assert.Equal(SystemLanguage.German, Application.systemLanguage);
 
 		string line = Debug.History.Find(l => l.StartsWith("Etcetera scheduleNotification"));
 		Match m = Regex.Match(line, @"#(\d+) in \d+s: Turbo Bugs / Your bug misses you! Come back and run again\. / ");
