@@ -195,20 +195,22 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void TheFriendsPopupWaitsForScoresAndListsThem()
+	public void TheFriendsPopupSignsInAndListsTheKeptBestThatTheNextLaunchLoadsAtStart()
 	{
-		Start();
-		Assert.Contains(Text("loadingText", "loading"), Do("tap friendsButton"));
-		AchievementsAndScoresOperations.instance.playerInfo = new GPGPlayerInfo { playerId = "me" };
-		GPGManager.loadScoresSucceeded(new List<GPGScore> {
-			new GPGScore { playerId = "ann", displayName = "Ann", value = 900 },
-			new GPGScore { playerId = "me", displayName = "Bob", value = 300 } });
-		List<string> rows = Commands.Screen();
+		Start(() => Configuration.highestScore(300));
+		List<string> rows = Do("tap friendsButton");
 		Assert.DoesNotContain(Text("loadingText", "loading"), rows);
-		Assert.Equal(new[] { "positionText: 1", "nameText: Ann", "scoreText: 900", "positionText: 2", "nameText: Me", "scoreText: 300" },
+		Assert.Equal(new[] { "positionText: 1", "nameText: Me", "scoreText: 300" },
 			rows.FindAll(l => l.StartsWith("positionText") || l.StartsWith("nameText") || l.StartsWith("scoreText")));
 		Do("key escape");
 		Assert.False(Shown("FriendsPopup(Clone)"));
+
+		Application.Quit();
+		Relaunch();
+		Start();
+		Assert.Equal(300, AchievementsAndScoresOperations.instance.loadedScores[0].value);
+		Do("tap mainMenuButton", "tap statisticsButton", "tap leaderboardButton");
+		Assert.Contains(Debug.History, l => l.StartsWith("PlayGameServices showLeaderboards YOUR_SCORE_LEADERBOARD_ID: 300;"));
 	}
 
 	[Fact]
