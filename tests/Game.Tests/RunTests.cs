@@ -50,7 +50,7 @@ public class RunTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void ARunEndsAtAnObstacleWithItsStatsStoredAndTheEndGamePopup()
+	public void ARunEndsAtAnObstacleWithItsStatsStoredAndTheEndGamePopupThatPromptsAReviewFromTheSecondRun()
 	{
 		Begin();
 		Configuration.cherries(100);
@@ -74,6 +74,13 @@ public class RunTests : GameTest, IDisposable
 		Assert.Contains("scoreText: " + score, Commands.Screen());
 		Assert.Contains(Debug.History, l => l.StartsWith("ADS_ENABLED"));
 		Assert.Contains(Debug.History, l => l.StartsWith("Etcetera askForReview") && l.Contains(Localizer.getString("pleaseReview")));
+		Assert.DoesNotContain(Debug.History, l => l.StartsWith("Etcetera review prompt"));
+
+		Commands.Run("tap tryAgainButton");
+		Ahead(Rock, 2);
+		Until(() => Shown("EndGamePopup(Clone)"), 10);
+		Engine.Step();
+		Assert.Contains(Debug.History, l => l.StartsWith("Etcetera review prompt: " + Localizer.getString("pleaseReview")));
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -49,9 +49,9 @@ public class ServicesTests : GameTest
 	public void EachReviewAnswerIsLoggedOnce()
 	{
 		StartToTitle();
-		EtceteraAndroidManager.askForReviewDontAskAgain();
-		EtceteraAndroidManager.askForReviewRemindMeLater();
-		EtceteraAndroidManager.askForReviewWillOpenMarket();
+		Commands.Run("send EtceteraAndroidManager askForReviewDontAskAgain");
+		Commands.Run("send EtceteraAndroidManager askForReviewRemindMeLater");
+		Commands.Run("send EtceteraAndroidManager askForReviewWillOpenMarket");
 
 		Assert.Equal(1, Logged("Flurry logEvent Ask For Review {By Session=Don't Ask Again}"));
 		Assert.Equal(1, Logged("Flurry logEvent Ask For Review {By Session=Remind Me Later}"));
