@@ -27,7 +27,7 @@ public class StartupDataTests : GameTest
 		Assert.Equal("Tap to play", Localizer.getString("tapToPlay"));
 		Assert.Equal("Run 500 m in one run", Localizer.getString("goalName_run_500", new[] { "500" }));
 		Assert.Equal("3 / 10", Localizer.getString("goals_progress", new[] { "3", "10" }));
-		Assert.Equal("Come and run with me in Turbo Bugs!", Localizer.getString("shareMsg_mainMenu", "Turbo Bugs"));
+		Assert.Equal("Come and run with me in " + Configuration.APP_NAME + "!", Localizer.getString("shareMsg_mainMenu", Configuration.APP_NAME));
 		Assert.Equal("noSuchKey", Localizer.getString("noSuchKey"));
 	}
 
@@ -45,7 +45,7 @@ public class StartupDataTests : GameTest
 		}
 
 		string line = Debug.History.Find(l => l.StartsWith("Etcetera scheduleNotification"));
-		Match m = Regex.Match(line, @"#(\d+) in \d+s: Turbo Bugs / Your bug misses you! Come back and run again\. / ");
+		Match m = Regex.Match(line, @"#(\d+) in \d+s: " + Regex.Escape(Configuration.APP_NAME) + @" / Your bug misses you! Come back and run again\. / ");
 		Assert.True(m.Success, line);
 		Assert.Equal(int.Parse(m.Groups[1].Value), Configuration.currentNotifIdAndroid());
 	}
