@@ -1,6 +1,6 @@
-// The menu popups' prefabs as the project's prefab files would hold them: besides the inspector
-// fields (filled with plain parts), the components a popup's code looks for on itself or its
-// children, the store's items, the upgrade rows and the row prefabs the lists are built from.
+// The menu and end-of-run popups' prefabs as the project's prefab files would hold them: besides
+// the inspector fields (filled with plain parts), the components a popup's code looks for on itself
+// or its children, the store's items, the upgrade rows and the row prefabs the lists are built from.
 using System;
 using UnityEngine;
 
@@ -45,6 +45,23 @@ namespace GameHost
 		public static GameObject Settings(Kit kit)
 		{
 			return Prefab<SettingsMenuPopup>(kit, "SettingsMenuPopup", settings => Part<SoundOnOff>(kit, "soundButton", settings));
+		}
+
+		/// <summary>The summary: its goal rows' texts fade, the level-up sign waits hidden, the share
+		/// button switches its icon.</summary>
+		public static GameObject EndGame(Kit kit)
+		{
+			return Prefab<EndGamePopup>(kit, "EndGamePopup", end =>
+			{
+				SummaryGoals summary = end.gameObject.AddComponent<SummaryGoals>();
+				kit.Fill(end);
+				kit.Fill(summary);
+				foreach (Goal goal in summary.currentGoalsScr)
+					foreach (CCText text in new[] { goal.goalName, goal.goalDescrtiption }) text.gameObject.AddComponent<CCTextProperties>();
+				end.lvlUpAnimation.AddComponent<LevelUpAnimation>();
+				end.lvlUpAnimation.SetActive(false);
+				end.shareButton.AddComponent<EndGameShareButton>();
+			});
 		}
 
 		public static GameObject Goals(Kit kit)
@@ -98,7 +115,12 @@ namespace GameHost
 					row.buyButton = kit.Part(id + "Buy", row.transform);
 					row.priceText = Part<CCText>(kit, id + "Price", row);
 					row.bars = new UpgradeBarPiece[5];
-					for (int b = 0; b < row.bars.Length; b++) row.bars[b] = Part<UpgradeBarPiece>(kit, "bar" + b, row);
+					for (int b = 0; b < row.bars.Length; b++)
+					{
+						row.bars[b] = Part<UpgradeBarPiece>(kit, "bar" + b, row);
+						kit.Fill(row.bars[b]);
+						row.bars[b].enabledGo.SetActive(false);
+					}
 					row.maxIcon = kit.Part("maxIcon", row.transform);
 					row.maxIcon.SetActive(false);
 					row.requiredLevel = Part<CCText>(kit, "requiredLevel", row);

@@ -27,6 +27,7 @@ namespace GameHost
 			GameObject loader = new GameObject("NextLevelLoader");
 			NextLevelLoader next = loader.AddComponent<NextLevelLoader>();
 			next.bar = kit.Part("LoadingBar", loader.transform);
+			next.bar.transform.localScale = new Vector3(0, 1, 1);
 
 			GameObject first = new GameObject("TheFirst");
 			first.AddComponent<global::TheFirst>().nextLevelLoader = next;
@@ -157,7 +158,7 @@ namespace GameHost
 			m.pausePopupPrefab = kit.Prefab("PausePopup", typeof(PausePopup), typeof(PauseGoals));
 			m.continuePopupPrefab = kit.Prefab("ContinuePopup", typeof(ContinuePopup), typeof(AudioSource));
 			m.yesNoPopupPrefab = kit.Prefab("YesNoPopup", typeof(YesNoPopup));
-			m.endGamePopupPrefab = kit.Prefab("EndGamePopup", typeof(EndGamePopup), typeof(SummaryGoals));
+			m.endGamePopupPrefab = PopupPrefabs.EndGame(kit);
 			m.storePopupPrefab = PopupPrefabs.Store(kit);
 			m.upgradesPopupPrefab = PopupPrefabs.Upgrades(kit);
 			m.goalsPopupPrefab = PopupPrefabs.Goals(kit);

@@ -597,7 +597,7 @@ public class LevelController : MonoBehaviour
 	/// <summary>
 	/// Once the goals are checked, the run is added to the multi-run totals and the stored stats,
 	/// the end-game popup shows it, and an interstitial may follow. The score is the one the popup
-	/// shows, with the multiplier the goals of this run may have raised.
+	/// shows: metres plus cherries, with no multiplier.
 	/// </summary>
 	private IEnumerator showEndGame(PauseGoals goals) {
 		yield return null;

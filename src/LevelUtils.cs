@@ -34,7 +34,7 @@ public class LevelUtils {
 	}
 	
 	public static int score(int distance, int cherries) {
-		return score(distance, cherries, multiplier());
+		return distance + cherries;
 	}
 	
 	/// <summary>

@@ -106,6 +106,8 @@ public class Module : MonoBehaviour {
 	/// Expects exactly three lanes in pathObj, and in fruitObj when fruitObj is not empty.
 	/// </summary>
 	public void init(float curDistance, bool prevModuleHasPowerUp, bool prevModuleHasPowerDown, float lPowerUpDistance, float lPowerDownDistance) {
+		powerUp = null;
+		powerDown = null;
 		currentDistance = curDistance;
 		
 		previousModuleHasPowerUp = prevModuleHasPowerUp;

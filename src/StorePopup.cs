@@ -10,6 +10,7 @@ public class StorePopup : MonoBehaviour
 	public GameObject callbackTarget;
 	
 	public GameObject closeButton;
+	public GameObject freeButton;
 	public VerticalScroller scroller;
 	[HideInInspector]
 	public bool scrollToMelons = false;
@@ -34,6 +35,7 @@ public class StorePopup : MonoBehaviour
 		
 		
 		InteractionUtils.addObject(closeButton, "onClosePressed", gameObject, Utils.getCamera("HudCam"));
+		InteractionUtils.addObject(freeButton, "onFreePressed", gameObject, Utils.getCamera("HudCam"));
 		if (scrollToMelons) {
 			// This must be set in Start, before the scroller uses its initial position, for the
 			// store to open at the melons section.
@@ -76,5 +78,6 @@ public class StorePopup : MonoBehaviour
 	private void OnDestroy()
 	{
 		InteractionUtils.removeObject(closeButton);
+		InteractionUtils.removeObject(freeButton);
 	}
 }

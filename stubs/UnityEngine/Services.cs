@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's static services: Time, Application, Input, Screen, SystemInfo,
 // RenderSettings, Resources, Physics, Debug, Gizmos, GUILayout, PlayerPrefs (saved to a file) and
 // scene loading. Input, Resources and the settings here also take calls from the host and the tests.
+// CaptureScreenshot writes a blank placeholder image, as nothing is rendered.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -50,7 +51,13 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { Engine.RequestLevel(Engine.SceneIndex(name)); }
 		public static AsyncOperation LoadLevelAsync(int index) { return new AsyncOperation(index); }
 		public static AsyncOperation LoadLevelAsync(string name) { return new AsyncOperation(Engine.SceneIndex(name)); }
-		public static void CaptureScreenshot(string filename) { Debug.Log("Screenshot " + filename + " (nothing is rendered)"); }
+		/// <summary>The name is taken under persistentDataPath, as on a phone.</summary>
+		public static void CaptureScreenshot(string filename)
+		{
+			string path = Path.Combine(persistentDataPath ?? ".", filename);
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			File.WriteAllBytes(path, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAAAAAA6fptVAAAACklEQVR42mNgAAAAAgAB5Sfe/AAAAABJRU5ErkJggg=="));
+		}
 		public static void Quit()
 		{
 			foreach (MonoBehaviour b in Engine.behaviours.ToArray())

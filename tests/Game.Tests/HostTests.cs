@@ -10,6 +10,8 @@ public class HostTests : GameTest
 		Program.Start(prefsFolder);
 		Assert.Equal("TheZero", Application.loadedLevelName);
 
+		Engine.Run(0.1f);
+		Assert.Equal(0f, Commands.Find("LoadingBar").transform.localScale.x);
 		Engine.Run(3);
 		Assert.Equal(Scenes.GAME, Application.loadedLevelName);
 		Engine.Run(10);

@@ -64,7 +64,7 @@ public class MenuTests : GameTest
 		Assert.False(Shown("GoalsPopup(Clone)"));
 
 		// The free popup has no Escape of its own, and the store under it waits.
-		Assert.Contains(Text("titleText", "freePopup_title"), Do("tap buyFruitsButton", "send StorePopup(Clone) onFreePressed", "key escape"));
+		Assert.Contains(Text("titleText", "freePopup_title"), Do("tap buyFruitsButton", "tap freeButton", "key escape"));
 		Assert.True(Shown("StorePopup(Clone)"));
 		Do("tap closeButton", "key escape");
 		Assert.False(Shown("FreePopup(Clone)") || Shown("StorePopup(Clone)"));
@@ -120,7 +120,9 @@ public class MenuTests : GameTest
 	{
 		Start(() => Configuration.cherries(1600));
 		Assert.Contains("magnetDurationPrice: 500", ToUpgrades());
+		Assert.False(Shown("enabledGo"));
 		Do("tap magnetDurationBuy");
+		Assert.True(Shown("enabledGo"));
 		Assert.Equal(1, Configuration.upgrade("magnetDuration"));
 		Assert.Contains("magnetDurationPrice: 2000", Commands.Screen());
 		Assert.Contains(Debug.History, l => l.StartsWith("Flurry logEvent Upgrade Magnet Duration {By Session="));

@@ -56,6 +56,9 @@ public class RunTests : GameTest, IDisposable
 		Configuration.cherries(100);
 		Configuration.totalGames(2);
 		Configuration.highestScore(30);
+		// The run passes "Collect 500 cherries in total" and, with it, a level.
+		Configuration.cherriesMultipleRuns(500);
+		for (int goal = 1; goal < Configuration.XP_PER_LEVEL; goal++) LevelUtils.passedLevel();
 		Until(() => Shown("ContinuePopup(Clone)"), 30);
 		float distance = Level.distancePassed;
 		Assert.Equal(6, Commands.Find("ContinuePopup(Clone)").GetComponent<ContinuePopup>().priceMelons);
@@ -74,6 +77,14 @@ public class RunTests : GameTest, IDisposable
 		Assert.Contains("scoreText: " + score, Commands.Screen());
 		Assert.Contains(Debug.History, l => l.StartsWith("ADS_ENABLED"));
 		Assert.Contains(Debug.History, l => l.StartsWith("Etcetera askForReview") && l.Contains(Localizer.getString("pleaseReview")));
+		Assert.True(Shown("androidIcon") && !Shown("iosIcon"));
+		Engine.Run(1.1f);
+		Assert.True(Shown("lvlUpSign"));
+		Commands.Run("tap shareButton");
+		Engine.Run(5);
+		Assert.False(Shown("lvlUpSign"));
+		Assert.Contains("goalName: Score 5000 points in one run", Commands.Screen());
+		Assert.Contains(Debug.History, l => l.StartsWith("NativeShare ShareImageAndText " + System.IO.Path.Combine(prefsFolder, "endgameshareshot.png")));
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -180,13 +191,28 @@ public class RunTests : GameTest, IDisposable
 		Assert.Equal(2, LevelUtils.getRealLevel());
 		LevelUtils.passedLevel();
 		Assert.Equal(1f / Configuration.XP_PER_LEVEL, LevelUtils.getPartLevel(), 3);
-		Assert.Equal(240, LevelUtils.score(100, 20));
+		// The summary's score has no multiplier; the HUD's has.
+		Assert.Equal(120, LevelUtils.score(100, 20));
 		PlayerPrefs.Save();
 
 		Begin();
 		Engine.Run(3);
 		Assert.Equal(2, Level.multiplier);
 		Assert.Contains("scoreLabel: " + ((int)Level.distancePassed + Level.cherries) * 2, Commands.Screen());
+	}
+
+	[Fact]
+	public void PickupsKeepComingAfterOneIsMissedOnASectionThatComesBack()
+	{
+		Begin();
+		Module.SHOULD_PLACE_POWER_UP = 100;
+		// No obstacle in the way: the bug runs the middle lane and misses every pickup (the side lanes).
+		foreach (CollisionObject log in Object.FindObjectsOfType(typeof(CollisionObject))) log.transform.position += Vector3.up * 50;
+		Time.timeScale = 4;
+		Until(() => Level.distancePassed > 250, 30);
+		int placed = Object.FindObjectsOfType(typeof(PowerUp)).Length;
+		foreach (Cherry c in Object.FindObjectsOfType(typeof(Cherry))) if (c.cherryType == CherryType.GREEN) placed++;
+		Assert.True(placed >= 3, placed + " pickups in 250 m");
 	}
 
 	[Fact]
