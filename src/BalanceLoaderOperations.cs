@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Xml;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Loads tuning values from the server, falling back to the last saved server copy and then to the
@@ -63,13 +64,11 @@ public class BalanceLoaderOperations : MonoBehaviour {
     /// </summary>
     private void parseData(XmlDocument xmlDoc)
     {
-        // Parsing uses the current culture, so a decimal such as 1.5 in minStartSpeed can fail or
-        // misparse where the comma is the decimal separator.
         Configuration.MODULE_TYPE_CHANGE_DISTANCE = int.Parse(xmlDoc.SelectSingleNode("balanceData/moduleTypeChangeDistance").InnerText);
         
-        Configuration.MIN_START_SPEED = float.Parse(xmlDoc.SelectSingleNode("balanceData/minStartSpeed").InnerText);
-		Configuration.MIN_START_SPEED_TUTORIAL = float.Parse(xmlDoc.SelectSingleNode("balanceData/minStartSpeedTutorial").InnerText);
-        Configuration.MAX_SPEED = float.Parse(xmlDoc.SelectSingleNode("balanceData/maxSpeed").InnerText);
+        Configuration.MIN_START_SPEED = float.Parse(xmlDoc.SelectSingleNode("balanceData/minStartSpeed").InnerText, CultureInfo.InvariantCulture);
+		Configuration.MIN_START_SPEED_TUTORIAL = float.Parse(xmlDoc.SelectSingleNode("balanceData/minStartSpeedTutorial").InnerText, CultureInfo.InvariantCulture);
+        Configuration.MAX_SPEED = float.Parse(xmlDoc.SelectSingleNode("balanceData/maxSpeed").InnerText, CultureInfo.InvariantCulture);
         
         Configuration.DISTANCE_BEFORE_FIRST_POWERUP = int.Parse(xmlDoc.SelectSingleNode("balanceData/distanceBeforeFirstPowerUp").InnerText);
         Configuration.DISTANCE_BEFORE_NEXT_POWERUP = int.Parse(xmlDoc.SelectSingleNode("balanceData/distanceBeforeNextPowerUp").InnerText);

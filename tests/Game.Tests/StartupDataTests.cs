@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using GameHost;
 using UnityEngine;
@@ -32,10 +33,13 @@ public class StartupDataTests : GameTest
 	}
 
 	[Fact]
-	public void ALanguageWithoutAFileGetsEnglishAndTheDailyReminder()
+	public void ALanguageWithoutAFileGetsEnglishTheBalanceAndTheDailyReminder()
 	{
 		string lang = System.Environment.GetEnvironmentVariable("LANG");
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		// A German process reads decimals with a comma.
 		System.Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		try
 		{
 			StartUntilGameScene();
@@ -43,8 +47,10 @@ public class StartupDataTests : GameTest
 		finally
 		{
 			System.Environment.SetEnvironmentVariable("LANG", lang);
+			CultureInfo.CurrentCulture = culture;
 		}
 		Assert.Equal(SystemLanguage.German, Application.systemLanguage);
+		Assert.Equal(4.4f, Configuration.MAX_SPEED);
 
 		string line = Debug.History.Find(l => l.StartsWith("Etcetera scheduleNotification"));
 		Match m = Regex.Match(line, @"#(\d+) in \d+s: " + Regex.Escape(Configuration.APP_NAME) + @" / Your bug misses you! Come back and run again\. / ");
