@@ -57,12 +57,18 @@ public class AdMediationLoader : MonoBehaviour {
 			{
 				print (">>>>>>>>>> AD MEDIATION Loaded following XML\n" + www.text);
 				
+				// A body that does not parse falls back to the bundled XML too.
+				try{
 				// Create XmlDocument.
 		      XmlDocument xmlDoc = new XmlDocument();
 		      // No resolver, so DTDs and external entities in the server XML are not fetched.
 		      xmlDoc.XmlResolver = null;
 		      xmlDoc.LoadXml(www.text);	
 		      parseData(xmlDoc);
+				}catch(System.Exception e){
+					Debug.Log("ERROR: " + e.Message);
+					loadLocalXml();
+				}
 			}else{
 				Debug.Log("ERROR: " + www.error);
 				loadLocalXml();
@@ -136,7 +142,7 @@ public class AdMediationLoader : MonoBehaviour {
 
 		//network enable
 		XmlNode optionsNode 		= xmlDoc.SelectSingleNode("config/options");
-		// Missing options keep their previous AdsManager values, so NUMBER_OF_CLICKS may stay 0.
+		// Missing options keep their previous AdsManager values.
 		if(optionsNode.SelectSingleNode("enableAds") != null){
 				AdsManager.ADS_ENABLED = bool.Parse				(optionsNode.SelectSingleNode("enableAds").InnerText);
 		}

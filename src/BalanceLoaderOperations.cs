@@ -25,15 +25,23 @@ public class BalanceLoaderOperations : MonoBehaviour {
 
         if (string.IsNullOrEmpty(www.error))
         {         
-			// The raw text is saved before parsing, so a document that later fails to parse is
-			// still what loadLocalXml reads on the next offline start.
-			Configuration.remoteBalance(www.text);
+			// The raw text is saved only once it parses, so loadLocalXml never reads a broken copy;
+			// a body that does not parse falls back like a failed request.
+			try
+			{
             XmlDocument charXML = new XmlDocument();
             // A null resolver stops the parser from fetching external DTDs or entities named in
             // downloaded text.
             charXML.XmlResolver = null;
             charXML.LoadXml(www.text);
             parseData(charXML);
+			Configuration.remoteBalance(www.text);
+			}
+			catch (Exception e)
+			{
+				Debug.Log("ERROR remote balance: " + e.Message);
+				loadLocalXml();
+			}
         }
         else
         {

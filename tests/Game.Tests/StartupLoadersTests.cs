@@ -49,4 +49,19 @@ public class StartupLoadersTests : GameTest
 		Assert.Equal(35, Configuration.XP_PER_LEVEL);
 		Assert.Equal(3, AdsManager.NUMBER_OF_CLICKS);
 	}
+
+	[Fact]
+	public void ServerDataThatDoesNotParseFallsBackToTheBundledDataAndIsNotSaved()
+	{
+		string bundled = File.ReadAllText(System.IO.Path.Combine(Resources.Folder, "BalanceData.xml"));
+		string remoteBalance = bundled.Replace("<xpPerLevel>4</xpPerLevel>", "");
+		using (new LocalServer(path => path.Contains("game-configuration") ? remoteBalance : path.Contains("ad-configuration") ? "<config>" : null))
+			StartToTitle();
+
+		Assert.Empty(Engine.Exceptions);
+		Assert.Equal(4, Configuration.XP_PER_LEVEL);
+		Assert.Equal("", Configuration.remoteBalance());
+		Assert.Equal(3, AdsManager.NUMBER_OF_CLICKS);
+		Assert.Equal("nativex", AdsManager.AD_PROVIDERS_LIST[1].getProviderName());
+	}
 }
