@@ -4,9 +4,9 @@ using System.Collections.Generic;
 public class AdsManager : MonoBehaviour {
 	
 	/// <summary>
-	/// Used as a modulus below; a value of 0 would throw DivideByZeroException.
+	/// Used as a modulus below; 1 (an ad on every call) until the mediation XML names a count.
 	/// </summary>
-	public static int NUMBER_OF_CLICKS;
+	public static int NUMBER_OF_CLICKS = 1;
 	public static bool ADS_ENABLED = false;
 	public static List<AdProviderObject> AD_PROVIDERS_LIST;
 	public static bool DID_SHOW_FIRST_AD = false;	
@@ -18,14 +18,10 @@ public class AdsManager : MonoBehaviour {
 
 
 	/**
-	* AdProviders Errors
+	* AdProviders Errors, kept per provider name
 	*/
-	private float err 				= 0f;
-	/// <summary>
-	/// err and I_err are shared across all providers, so each pidValue call depends on the one
-	/// before it in the loop.
-	/// </summary>
-	private float I_err 			= 0f;
+	private Dictionary<string, float> err 	= new Dictionary<string, float>();
+	private Dictionary<string, float> I_err 	= new Dictionary<string, float>();
 
 	/**
 	* globalProcessValue
@@ -168,7 +164,7 @@ public class AdsManager : MonoBehaviour {
 			if(firstProvider.getShowRate() == 0){
 				showValue = -100000000f;     
 			}else{
-				showValue = pidValue(firstProvider.getShowRate(), firstProvider.getProcessValue());
+				showValue = pidValue(firstProvider.getProviderName(), firstProvider.getShowRate(), firstProvider.getProcessValue());
 			}
        		pidValues.Add(showValue);
 			
@@ -242,18 +238,22 @@ public class AdsManager : MonoBehaviour {
 	
 		
 	//calculate PID value
-	private float pidValue(float showRate, float processValue){
-		float last_err = this.err;
+	private float pidValue(string provider, float showRate, float processValue){
+		float last_err, I_err;
+		this.err.TryGetValue(provider, out last_err);
+		this.I_err.TryGetValue(provider, out I_err);
 
-		// Example: rate 40, processValue 2, globalProcessValue 10 gives err = 40 - 2000 = -1960.
-		this.err = showRate - processValue * globalProcessValue * 100f;
+		// The provider's share of the ads shown, in percent: rate 40, processValue 2,
+		// globalProcessValue 10 gives err = 40 - 20 = 20. Before any ad the share is 0.
+		float err = showRate - (globalProcessValue > 0f ? processValue / globalProcessValue * 100f : 0f);
+		this.err[provider] = err;
 		
-		float P 	= this.err;
-		this.I_err 	+= last_err;
-		float D 	= this.err - last_err;
+		float P 	= err;
+		this.I_err[provider] = I_err += last_err;
+		float D 	= err - last_err;
 		
 		// The integral weight is 0, so only P and D affect the score.
-		return 0.1f * P + 0.0f * this.I_err + 0.02f * D;
+		return 0.1f * P + 0.0f * I_err + 0.02f * D;
 	}
 	
 	

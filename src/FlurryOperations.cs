@@ -15,7 +15,7 @@ public class FlurryOperations : MonoBehaviour {
 
 	private bool adAvailable;
 
-	private string adLocation = string.Empty;
+	private string adLocation = "onMainMenuBtnPressed";
 
 	void Awake()
 	{
@@ -52,7 +52,7 @@ public class FlurryOperations : MonoBehaviour {
 	void fetchAndroidAds()
 	{
 		print("Flurry<Android> fetchAndroidAds()");
-		FlurryAndroid.fetchAdsForSpace("onMainMenuBtnPressed", FlurryAdPlacement.PLACEMENT_FULL_SCREEN);
+		FlurryAndroid.fetchAdsForSpace(adLocation, FlurryAdPlacement.PLACEMENT_FULL_SCREEN);
 	}
 
 	void onAndroidAdAvailableForSpaceEvent( string message )
@@ -88,8 +88,9 @@ public class FlurryOperations : MonoBehaviour {
 	void onAndroidSpaceDidFailToReceiveAdEvent( string message )
 	{
 		print( "Flurry<Android> spaceDidFailToReceiveAdEvent() " + message );
-		// Only the state changes; adAvailable is left as it was.
+		// adAvailable is left as it was; the next showAd may request again.
 		adState = AD_STATE.ERROR_CACHED;
+		fullscreenAdRequested = false;
 	}
 	
 	
@@ -110,8 +111,6 @@ public class FlurryOperations : MonoBehaviour {
 
 		if(adAvailable){
 			success = true;
-			// adLocation is initialised empty and never assigned here, so the display call
-			// receives an empty space name.
 			FlurryAndroid.displayAd(adLocation, FlurryAdPlacement.PLACEMENT_FULL_SCREEN, 1000L);
 			adAvailable = false;
 			// Preload another fullscreen ad
@@ -119,8 +118,7 @@ public class FlurryOperations : MonoBehaviour {
 		}else{
 			// This is to prevent multiple requests
 			if(!fullscreenAdRequested){
-				// The flag is never reset, so after the first miss this branch issues no more
-				// fetches; later fetches come only after a shown ad.
+				// Cleared again when the fetch fails.
 				fullscreenAdRequested = true;
 				fetchAndroidAds();
 			}

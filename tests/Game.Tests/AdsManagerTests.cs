@@ -46,6 +46,16 @@ public class AdsManagerTests : GameTest
 	}
 
 	[Fact]
+	public void EachProviderIsScoredOnItsOwnHistoryWhateverTheListOrder()
+	{
+		AdsManager manager = Manager(Provider("chartboost", 60, false), Provider("nativex", 65, false));
+
+		manager.showAd(true, false);
+
+		Assert.EndsWith("adNetwork[nativex]", Chosen()[0]);
+	}
+
+	[Fact]
 	public void AnEnglishOnlyProviderIsSkippedOnAnotherLanguage()
 	{
 		Application.systemLanguage = SystemLanguage.German;
