@@ -82,10 +82,12 @@ public class AchievementsAndScoresOperations : MonoBehaviour {
 
     public void openLeadeboard(string leaderboardId)
     {
-		// Authentication is asynchronous, so the signed-in check right after it usually reflects
-		// the earlier state; a first-time user sees no board from this call.
+		// Authentication is asynchronous: a player who was signed in sees the board now, a
+		// first-time user once the sign-in succeeds.
+		bool signedIn = PlayGameServices.isSignedIn();
+		GPGSshowLeaderBoardAfterLogin = !signedIn;
 		justLogin();
-		if (GOOGLE_PLAY_SERVICES_ENABLED && PlayGameServices.isSignedIn())
+		if (GOOGLE_PLAY_SERVICES_ENABLED && signedIn)
         {
             PlayGameServices.showLeaderboards();			
         }

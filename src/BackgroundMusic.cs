@@ -7,12 +7,13 @@ public class BackgroundMusic : MonoBehaviour {
 	public AudioClip playingMusic;
 	
 	void Awake(){
-		// This runs before the duplicate check, so an extra copy also survives scene loads. Only
-		// the first one becomes instance.
+		// This runs before the duplicate check; an extra copy is destroyed there. Only the first one
+		// becomes instance.
 		DontDestroyOnLoad (gameObject);
 		
 		if (instance) {
 			print("Only one instance of the BackgroundMusic script in a scene is allowed");
+			Destroy(gameObject);
 			return;
 		}
 		

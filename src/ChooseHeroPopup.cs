@@ -40,6 +40,10 @@ public class ChooseHeroPopup : MonoBehaviour
 	public CCText chooseHeroText;
 	public CCText upgradesText;
 	private bool homePressed;
+	/// <summary>
+	/// The badge's resting scale, taken at Start; every pulse shrinks from it.
+	/// </summary>
+	private Vector3 upgradesCountScale;
 
 	private void Start()
 	{
@@ -56,6 +60,7 @@ public class ChooseHeroPopup : MonoBehaviour
 		levelRequired.Font = FontLocalizer.getFont();
 		levelRequired.renderer.materials = new Material[]{FontLocalizer.getShadow(), FontLocalizer.getOutline(FontOutlineColor.Black)};
 		
+		upgradesCountScale = upgradesCount.transform.localScale;
 		calcUpgradesCount();
 		
 		InteractionUtils.addObject(this.homeButton, "onHomePressed", this.gameObject, Utils.getCamera("HudCam"));
@@ -456,15 +461,15 @@ public class ChooseHeroPopup : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Pulse loop: shrink by 0.2 on each axis, then grow back by 0.2, endlessly, until iTween.Stop
-	/// is called on the badge.
+	/// Pulse loop: shrink to 0.2 below the resting scale on each axis, then grow back by 0.2,
+	/// endlessly, until iTween.Stop is called on the badge.
 	/// </summary>
 	private void startScaleUp()
 	{
 		Hashtable hash = new Hashtable();
-		hash.Add("x", upgradesCount.transform.localScale.x - 0.2f);
-		hash.Add("y", upgradesCount.transform.localScale.y - 0.2f);
-		hash.Add("z", upgradesCount.transform.localScale.z - 0.2f);
+		hash.Add("x", upgradesCountScale.x - 0.2f);
+		hash.Add("y", upgradesCountScale.y - 0.2f);
+		hash.Add("z", upgradesCountScale.z - 0.2f);
 		hash.Add("time", 0.5f);
 		hash.Add("easetype", "easeInBack");
 		hash.Add("onComplete", "onScaledUp");

@@ -67,6 +67,10 @@ public class EndGamePopup : MonoBehaviour
 	/// the popup or load the scene again.
 	/// </summary>
 	private bool homePressed;
+	/// <summary>
+	/// The badge's resting scale, taken at Start; every pulse shrinks from it.
+	/// </summary>
+	private Vector3 upgradesCountScale;
 
 	#endregion
 	
@@ -131,6 +135,7 @@ public class EndGamePopup : MonoBehaviour
         multiplierText.Text = "x" + LevelUtils.multiplier();
         // Both counters read saved state, so they reflect purchases and unlocks made before this
         // popup opened.
+        upgradesCountScale = upgradesCount.transform.localScale;
         calcUpgradesCount();
 		calcLockedCount();
 		
@@ -388,8 +393,8 @@ public class EndGamePopup : MonoBehaviour
 		else
 		{
 			upgradesCount.SetActive( true );
-			// Starts the endless shrink/grow cycle; every recount while visible starts another
-			// chain on top.
+			// Starts the endless shrink/grow cycle; a recount while visible restarts it, aiming at
+			// the resting scale.
 			startScaleUp();
 		}
     }
@@ -464,14 +469,13 @@ public class EndGamePopup : MonoBehaviour
 	}
 
     /// <summary>
-    /// Shrinks by 0.2 on each axis relative to the current scale, so the start and end scales
-    /// depend on where the previous tween stopped.
+    /// Shrinks to 0.2 below the resting scale on each axis, wherever the previous tween stopped.
     /// </summary>
     private void startScaleUp()
     {
-        iTween.ScaleTo( upgradesCount, iTween.Hash(	"x", upgradesCount.transform.localScale.x - 0.2f,
-                                                    "y", upgradesCount.transform.localScale.y - 0.2f,
-                                                    "z", upgradesCount.transform.localScale.z - 0.2f,
+        iTween.ScaleTo( upgradesCount, iTween.Hash(	"x", upgradesCountScale.x - 0.2f,
+                                                    "y", upgradesCountScale.y - 0.2f,
+                                                    "z", upgradesCountScale.z - 0.2f,
                                                     "time", 0.5f,
                                                     "easetype", "easeInBack",
                                                     "onComplete", "onScaledUp",

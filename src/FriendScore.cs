@@ -21,6 +21,10 @@ public class FriendScore : MonoBehaviour
 
     private int currentFriendScore;
     /// <summary>
+    /// The texture the avatar images are loaded into, made on the first load and reused after.
+    /// </summary>
+    private Texture2D loadedAvatar;
+    /// <summary>
     /// Starts true so updateScore does nothing until gameStarted finds a higher score.
     /// </summary>
     private bool iAmTopScore = true;
@@ -146,7 +150,8 @@ public class FriendScore : MonoBehaviour
         
         if (string.IsNullOrEmpty(www.error))
         {
-            avatar.renderer.material.mainTexture = new Texture2D(128,128); 
+            if (loadedAvatar == null) loadedAvatar = new Texture2D(128,128);
+            avatar.renderer.material.mainTexture = loadedAvatar;
             www.LoadImageIntoTexture(avatar.renderer.material.mainTexture as Texture2D);
         }
         else

@@ -59,7 +59,8 @@ public class LightningController : MonoBehaviour {
 				instance.audio.Pause();
 			} else {
 				iTween.Resume(instance.gameObject, "value");
-				instance.audio.Play();
+				// After the warning the loop has stopped and only the end sound plays.
+				if (!instance.almostCompleteCallbackSent) instance.audio.Play();
 			}
 		}
 	}

@@ -7,6 +7,16 @@ using System.Collections;
 /// </summary>
 public class PulsingPopup : MonoBehaviour 
 {
+	/// <summary>
+	/// The resting scale, taken at Awake; every pulse shrinks from it.
+	/// </summary>
+	private Vector3 restScale;
+
+	void Awake()
+	{
+		restScale = transform.localScale;
+	}
+
 	public void startPulse(bool status)
 	{
 		if (status) {
@@ -23,11 +33,10 @@ public class PulsingPopup : MonoBehaviour
 	private void startScaleUp()
 	{
 		Hashtable hash = new Hashtable();
-		// Each target is taken from the current scale. If the loop is restarted mid-tween, the
-		// resting scale drifts by up to 0.2 per axis.
-		hash.Add("x", transform.localScale.x - 0.2f);
-		hash.Add("y", transform.localScale.y - 0.2f);
-		hash.Add("z", transform.localScale.z - 0.2f);
+		// The target is taken from the resting scale, so a loop restarted mid-tween does not drift.
+		hash.Add("x", restScale.x - 0.2f);
+		hash.Add("y", restScale.y - 0.2f);
+		hash.Add("z", restScale.z - 0.2f);
 		hash.Add("time", 0.5f);
 		hash.Add("easetype", iTween.EaseType.easeInBack);
 		hash.Add("onComplete", "onScaledUp");

@@ -38,6 +38,8 @@ public class VerticalScroller : MonoBehaviour
         {
             bounds.Encapsulate(r.bounds);
         }
+        // The renderers' bounds are in world space; LateUpdate transforms them as local points.
+        bounds.SetMinMax(transform.InverseTransformPoint(bounds.min), transform.InverseTransformPoint(bounds.max));
 
         // Turns the inspector margins into world y: bottom edge + minBound and top edge −
         // maxBound.

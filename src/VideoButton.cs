@@ -99,11 +99,13 @@ public class VideoButton : MonoBehaviour {
 	void LoadVideoTimerData(){
 		double currentTimestamp = GetTimestamp();
 		// Saved wait minus time elapsed since saving. On first run the defaults make the elapsed
-		// time huge, and a saved "-1" is always ≤ 0, so no timer starts.
+		// time huge, and a saved "-1" is always ≤ 0, so no timer starts. A running timer whose wait
+		// has passed ends on the next Update.
 		double remainingTime = double.Parse (PlayerPrefs.GetString ("previousWaitingTime", "300")) - (currentTimestamp - double.Parse (PlayerPrefs.GetString ("previousTimestamp", "0")));
 		print ("loaded waiting time: " + remainingTime);
 		if (remainingTime <= 0) {
 			labelText.Text = buttonText;
+			if (timerEnabled) { waitingTime = 0; }
 		}
 		else {
 			waitingTime = remainingTime;

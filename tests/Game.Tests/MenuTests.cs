@@ -116,6 +116,18 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void TheVideoWaitThatRanOutInTheBackgroundIsOverOnReturn()
+	{
+		Start();
+		Do("tap mainMenuButton", "tap buyFruitsButton", "tap videoButton", "wait 2", "tap okButton", "background");
+		double saved = double.Parse(PlayerPrefs.GetString("previousTimestamp"));
+		PlayerPrefs.SetString("previousTimestamp", (saved - 301).ToString());
+		Assert.Contains(Text("labelText", "continue_watchVideo"), Do("foreground", "wait 1"));
+		Do("tap videoButton", "wait 2");
+		Assert.Equal(40, Configuration.melons());
+	}
+
+	[Fact]
 	public void UpgradesAreBoughtWithCherriesOrSendThePlayerToTheStore()
 	{
 		Start(() => Configuration.cherries(1600));
@@ -157,6 +169,12 @@ public class MenuTests : GameTest
 		Start(() => { Configuration.cherries(600); Configuration.upgrade("magnetDuration", 5); Configuration.unlockedCharacter("bug2", true); });
 		Assert.Contains("lockedCountText: 1", Do("tap mainMenuButton"));
 		Assert.Contains("upgradesCountText: 1", Do("tap chooseHeroButton", "wait 2"));
+		// Closing the upgrades mid-pulse restarts the badge's pulse around its own size.
+		Transform badge = Commands.Find("upgradesCount").transform;
+		for (int i = 0; i < 5; i++) Do("tap upgradesButton", "wait 0.3", "key escape");
+		float largest = 0;
+		for (int frame = 0; frame < 100; frame++, Engine.Step()) largest = Math.Max(largest, badge.localScale.y);
+		Assert.Equal(1f, largest, 3);
 		Do("tap upgradesButton", "tap lightningDurationBuy", "key escape");
 		Assert.False(Shown("upgradesCount"));
 	}
