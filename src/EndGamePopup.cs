@@ -133,9 +133,9 @@ public class EndGamePopup : MonoBehaviour
 		distanceText.Text = Localizer.getString( "endGame_meters", new string[]{ ((int)(levelController.distancePassed)).ToString() } );
 		cherriesText.Text = levelController.cherries.ToString();
         multiplierText.Text = "x" + LevelUtils.multiplier();
+        upgradesCountScale = upgradesCount.transform.localScale;
         // Both counters read saved state, so they reflect purchases and unlocks made before this
         // popup opened.
-        upgradesCountScale = upgradesCount.transform.localScale;
         calcUpgradesCount();
 		calcLockedCount();
 		
