@@ -404,7 +404,7 @@ public class ChooseHeroPopup : MonoBehaviour
 					// rebuilt for the now-owned hero.
 					Configuration.melons(Configuration.melons() - price);
 					Configuration.unlockedCharacter(id, true);
-					onCharUnclocked(id);
+					onCharUnlocked(id);
 					setupUnlockButton();
 				}
 				else
@@ -421,7 +421,7 @@ public class ChooseHeroPopup : MonoBehaviour
 				{
 					Configuration.cherries(Configuration.cherries() - price);
 					Configuration.unlockedCharacter(id, true);
-					onCharUnclocked(id);
+					onCharUnlocked(id);
 					setupUnlockButton();
 				}
 				else
@@ -449,7 +449,7 @@ public class ChooseHeroPopup : MonoBehaviour
 		Configuration.lastScreen(FlurryEvents.SCREEN_CHOOSE_CHAR);
 	}
 
-	private void onCharUnclocked(string bugID)
+	private void onCharUnlocked(string bugID)
 	{
 		// Buying a hero also makes it the selected one.
 		Configuration.currentCharacterId(CharacterData.BUGS_IDS[currentChar]);

@@ -29,13 +29,11 @@ public class CollectData : MonoBehaviour {
                 break;
         }
         
-	    string udid = string.Empty;
-	
 	    // The id comes from the Android helper regardless of the platform value chosen above.
-	    udid = OpenUdidAndroid.getOpenUDID();
+	    string udid = OpenUdidAndroid.getOpenUDID();
         Hashtable ht = new Hashtable();
         ht.Add("deviceType", SystemInfo.deviceModel);
-        ht.Add("application", Configuration.BUNDLE_INDENTIFIER);
+        ht.Add("application", Configuration.BUNDLE_IDENTIFIER);
         ht.Add("osVersion", SystemInfo.operatingSystem);
         ht.Add("platform", platform);
         ht.Add("macAddress", string.Empty);
@@ -45,7 +43,7 @@ public class CollectData : MonoBehaviour {
         Hashtable headers = form.headers;
         // The Authorization header is added to the form's headers table, which is passed with the
         // JSON body as the request headers.
-        headers["Authorization"] = Configuration.SERVICES_AUTORIZATION;
+        headers["Authorization"] = Configuration.SERVICES_AUTHORIZATION;
         WWW w = new WWW(Configuration.DATA_SERVICE_URL , System.Text.Encoding.UTF8.GetBytes(Json.jsonEncode(ht)), headers);
         yield return w;
         if(!string.IsNullOrEmpty(w.error)) {

@@ -22,23 +22,23 @@ public class Configuration : MonoBehaviour
     public static int EASY_MODE = 1000;
     public static int XP_PER_LEVEL = 20;
     public static string APP_NAME = "Turbo Bugs";
-    public static string BUNDLE_INDENTIFIER = "com.velsato.bugslife";
+    public static string BUNDLE_IDENTIFIER = "com.velsato.bugslife";
     public static string APP_VERSION = "2.0";
 
     public static string IOS_LINK = "https://itunes.apple.com/app/id727485379";
-    public static string GOOGLE_LINK = "https://play.google.com/store/apps/details?id=" + BUNDLE_INDENTIFIER;
+    public static string GOOGLE_LINK = "https://play.google.com/store/apps/details?id=" + BUNDLE_IDENTIFIER;
 
     public static string ULTIMATE_SHARE_LINK = "https://www.studio.example/r/turbo-bugs-share/";
     public static string GOOGLE_PLAY_GAME_SERVICES_ID = "YOUR_GOOGLE_PLAY_GAME_SERVICES_ID";
 
-    public static string SERVICES_AUTORIZATION = "Basic YOUR_SERVICES_CREDENTIALS";
+    public static string SERVICES_AUTHORIZATION = "Basic YOUR_SERVICES_CREDENTIALS";
     public static string DATA_SERVICE_URL = "https://mobile.publisher.example/dcs/services/collect_data/";
-    public static string PURCHASE_DATA_COLLECTION_URL = "https://mobile.publisher.example/ultimate/purchase-log/ios/" + BUNDLE_INDENTIFIER;
-    public static string PURCHASE_DATA_COLLECTION_URL_GOOGLE = "https://mobile.publisher.example/ultimate/purchase-log/google/" + BUNDLE_INDENTIFIER;
-    public static string MEDIATION_URL = "https://mobile.publisher.example/ultimate/ad-configuration/ios/" + BUNDLE_INDENTIFIER + "?version=7";
-    public static string MEDIATION_URL_GOOGLE = "https://mobile.publisher.example/ultimate/ad-configuration/google/" + BUNDLE_INDENTIFIER + "?version=7";
-    public static string NEWS_URL = "https://mobile.publisher.example/ultimate/news/ios/" + BUNDLE_INDENTIFIER;
-    public static string NEWS_URL_GOOGLE = "https://mobile.publisher.example/ultimate/news/google/" + BUNDLE_INDENTIFIER;
+    public static string PURCHASE_DATA_COLLECTION_URL = "https://mobile.publisher.example/ultimate/purchase-log/ios/" + BUNDLE_IDENTIFIER;
+    public static string PURCHASE_DATA_COLLECTION_URL_GOOGLE = "https://mobile.publisher.example/ultimate/purchase-log/google/" + BUNDLE_IDENTIFIER;
+    public static string MEDIATION_URL = "https://mobile.publisher.example/ultimate/ad-configuration/ios/" + BUNDLE_IDENTIFIER + "?version=7";
+    public static string MEDIATION_URL_GOOGLE = "https://mobile.publisher.example/ultimate/ad-configuration/google/" + BUNDLE_IDENTIFIER + "?version=7";
+    public static string NEWS_URL = "https://mobile.publisher.example/ultimate/news/ios/" + BUNDLE_IDENTIFIER;
+    public static string NEWS_URL_GOOGLE = "https://mobile.publisher.example/ultimate/news/google/" + BUNDLE_IDENTIFIER;
 
     public static string IAB_ANDROID_KEY = "YOUR_IAB_ANDROID_PUBLIC_KEY";
 
@@ -46,11 +46,11 @@ public class Configuration : MonoBehaviour
     public static string FLURRY_IOS_KEY = "YOUR_FLURRY_IOS_KEY";
     public static string FLURRY_ANDROID_KEY = "YOUR_FLURRY_ANDROID_KEY";
 
-    public static string CHARBOOST_IOS_ID = "YOUR_CHARTBOOST_IOS_ID";
-    public static string CHARBOOST_IOS_SIG = "YOUR_CHARTBOOST_IOS_SIGNATURE";
+    public static string CHARTBOOST_IOS_ID = "YOUR_CHARTBOOST_IOS_ID";
+    public static string CHARTBOOST_IOS_SIG = "YOUR_CHARTBOOST_IOS_SIGNATURE";
 
-    public static string CHARBOOST_GOOGLE_ID = "YOUR_CHARTBOOST_GOOGLE_ID";
-    public static string CHARBOOST_GOOGLE_SIG = "YOUR_CHARTBOOST_GOOGLE_SIGNATURE";
+    public static string CHARTBOOST_GOOGLE_ID = "YOUR_CHARTBOOST_GOOGLE_ID";
+    public static string CHARTBOOST_GOOGLE_SIG = "YOUR_CHARTBOOST_GOOGLE_SIGNATURE";
 
     public static string REVMOB_IOS_ID = "YOUR_REVMOB_IOS_ID";
     public static string REVMOB_GOOGLE_ID = "YOUR_REVMOB_GOOGLE_ID";

@@ -230,12 +230,12 @@ public class EndGamePopup : MonoBehaviour
 		FlurryAndroid.logEvent( FlurryEvents.COLLECTED_MELONS, collectedMelonsOneRun );
 		
 		Dictionary<string, string> collectedCherriesOneRun = new Dictionary<string, string>();
-		int cheriesByRun = levelController.cherries;
+		int cherriesByRun = levelController.cherries;
 		// Integer division picks the hundred the count falls in: 250 cherries gives "200-300", 0
 		// gives "0-100", and exactly 300 gives "300-400".
-		int lastAch = (int)(cheriesByRun/100) * 100;
-		int nextAch = (int)(((int)(cheriesByRun/100))+1) * 100;
-		string collectedCherriesOneRunStr = lastAch.ToString() + "-" + nextAch.ToString();
+		int bucketStart = cherriesByRun/100 * 100;
+		int bucketEnd = (cherriesByRun/100 + 1) * 100;
+		string collectedCherriesOneRunStr = bucketStart.ToString() + "-" + bucketEnd.ToString();
 		collectedCherriesOneRun[FlurryEvents.BY_SESSION] = collectedCherriesOneRunStr;
 		FlurryAndroid.logEvent( FlurryEvents.COLLECTED_CHERRIES, collectedCherriesOneRun );
 		
@@ -363,8 +363,8 @@ public class EndGamePopup : MonoBehaviour
         int count = 0;
         for( int i = 0; i < Upgrades.UPGRADE_IDS.Length; i++ )
         {
-            int unluckRequiredLevel = (int)Upgrades.REQUIRED_LEVEL[ Upgrades.UPGRADE_IDS[  i ] ];
-            if( LevelUtils.getRealLevel() >= unluckRequiredLevel )
+            int unlockRequiredLevel = (int)Upgrades.REQUIRED_LEVEL[ Upgrades.UPGRADE_IDS[  i ] ];
+            if( LevelUtils.getRealLevel() >= unlockRequiredLevel )
             {
                 int myUpgradeLevel = Configuration.upgrade( Upgrades.UPGRADE_IDS[ i ] );
                 int priceBase = (int)Upgrades.PRICE_BASE[ Upgrades.UPGRADE_IDS[ i ] ];

@@ -131,7 +131,7 @@ public class FriendScore : MonoBehaviour
     }
    
     /// <summary>
-    /// Handles the <see cref="PlayGameServicesAndroid.profileImageLoadedAtPathEvent"/> event.
+    /// Handles the <see cref="GPGManager.profileImageLoadedAtPathEvent"/> event.
     /// </summary>
     /// <param name="path">Path.</param>
     private void profileImageLoadedAtPathEvent(string path)

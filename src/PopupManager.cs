@@ -360,12 +360,12 @@ public class PopupManager : MonoBehaviour
 	}
 
 
-	public void showEndGamePopup(LevelController lvlContoller)
+	public void showEndGamePopup(LevelController lvlController)
 	{
 		clearPopups();
 		
 		EndGamePopup script = endGamePopupPrefab.GetComponent<EndGamePopup>();
-		script.levelController = lvlContoller;
+		script.levelController = lvlController;
 		
 		GameObject go;
 		go = Instantiate(endGamePopupPrefab, new Vector3(0,0,Z_ORDER-(popups.Count*2)), Quaternion.identity) as GameObject;

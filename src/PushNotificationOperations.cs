@@ -61,7 +61,7 @@ public class PushNotificationOperations : MonoBehaviour
 		Hashtable ht = new Hashtable {
             {"pnToken", UtilsEx.ConvertHexStringToBase64(token)},
             {"deviceType", SystemInfo.deviceModel},
-            {"application", Configuration.BUNDLE_INDENTIFIER},
+            {"application", Configuration.BUNDLE_IDENTIFIER},
             {"osVersion", SystemInfo.operatingSystem},
             {"platform", platform},
             {"macAddress", string.Empty},
@@ -69,7 +69,7 @@ public class PushNotificationOperations : MonoBehaviour
         };
 		WWWForm form = new WWWForm();
 		Hashtable headers = form.headers;
-        headers["Authorization"] = Configuration.SERVICES_AUTORIZATION;
+        headers["Authorization"] = Configuration.SERVICES_AUTHORIZATION;
 		WWW w = new WWW (Configuration.DATA_SERVICE_URL, 
                 System.Text.Encoding.UTF8.GetBytes (Json.jsonEncode (ht)), 
                 headers);

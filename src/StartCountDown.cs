@@ -31,11 +31,10 @@ public class StartCountDown : MonoBehaviour
 			FontLocalizer.getOutline(FontOutlineColor.Black)
 		};
 		text.Text = current.ToString();
-		// Line 639 sets the same text that this call sets again.
-		processCowntDown(current.ToString());
+		processCountDown(current.ToString());
 	}
 	
-	private void processCowntDown(string str)
+	private void processCountDown(string str)
 	{
 		text.Text = str;
 		if (current > 0){
@@ -64,11 +63,11 @@ public class StartCountDown : MonoBehaviour
 		// modifier. After the "go" animation current is 0, so the else branch ends the countdown.
 		if (current-1 > 0) {
 			current--;
-			processCowntDown(current.ToString());
+			processCountDown(current.ToString());
 		} else if (current-1 == 0) {
 			current--;
 			text.Modifier = null;
-			processCowntDown(Localizer.getString("countdown_go"));
+			processCountDown(Localizer.getString("countdown_go"));
 		} else {
 			gameObject.SetActive(false);
 		    // A null callback or target simply skips notification.
