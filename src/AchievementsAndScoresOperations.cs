@@ -47,8 +47,7 @@ public class AchievementsAndScoresOperations : MonoBehaviour {
     }
 
 	public bool hasAchievement(string id){
-		bool hasC = false;
-		return hasC;
+		return false;
 	}
 
 	

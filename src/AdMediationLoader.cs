@@ -47,8 +47,7 @@ public class AdMediationLoader : MonoBehaviour {
 		// the request finishes.
 		if (USING_LOCAL_XML == false)
 		{		
-			string url = string.Empty;
-			url = Configuration.MEDIATION_URL_GOOGLE + "&culture=" + Configuration.getCountryId(Application.systemLanguage);
+			string url = Configuration.MEDIATION_URL_GOOGLE + "&culture=" + Configuration.getCountryId(Application.systemLanguage);
 								
 			WWW www = new WWW(url);
 			yield return www;

@@ -154,21 +154,21 @@ public class AdsManager : MonoBehaviour {
 		
 		print("PID values [");	
 		for(i=0; i<AD_PROVIDERS_LIST.Count;i++){
-			firstProvider = AD_PROVIDERS_LIST[i];
+			AdProviderObject adProvider = AD_PROVIDERS_LIST[i];
 			// Copies are taken so entries can be removed from the candidate list while
 			// AD_PROVIDERS_LIST stays whole.
-			aux_ADS_PROVIDERS_LIST.Add(firstProvider.DuplicateObject());
+			aux_ADS_PROVIDERS_LIST.Add(adProvider.DuplicateObject());
 			
 			// A rate of 0 gets a very low score, so that provider is picked only after all others
 			// fail.
-			if(firstProvider.getShowRate() == 0){
+			if(adProvider.getShowRate() == 0){
 				showValue = -100000000f;     
 			}else{
-				showValue = pidValue(firstProvider.getProviderName(), firstProvider.getShowRate(), firstProvider.getProcessValue());
+				showValue = pidValue(adProvider.getProviderName(), adProvider.getShowRate(), adProvider.getProcessValue());
 			}
        		pidValues.Add(showValue);
 			
-			print("\t\t" + i + ". adNetwork[" + firstProvider.getProviderName() + "]: " + showValue + ", (showRate: " + firstProvider.getShowRate() + ", processValue: " + firstProvider.getProcessValue() + ")");
+			print("\t\t" + i + ". adNetwork[" + adProvider.getProviderName() + "]: " + showValue + ", (showRate: " + adProvider.getShowRate() + ", processValue: " + adProvider.getProcessValue() + ")");
 		}
 		print("]");
 		print(string.Empty);
@@ -224,16 +224,16 @@ public class AdsManager : MonoBehaviour {
 	//showAd from NETWORK by provider name
 	private bool showAdFromNetwork(string name){
 		int i=0;
-		bool returnBool = false;
+		bool shown = false;
 		for(i=0; i<AD_PROVIDERS_LIST.Count; i++){
 			// Shows through the original object, so its processValue goes up, not the copy's.
 			if(AD_PROVIDERS_LIST[i].getProviderName() == name){
-				returnBool = AD_PROVIDERS_LIST[i].showAd();
+				shown = AD_PROVIDERS_LIST[i].showAd();
 				break;
 			}			
 		}		
 		
-		return returnBool;
+		return shown;
 	}//showAdFromNetwork
 	
 		

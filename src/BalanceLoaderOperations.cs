@@ -29,12 +29,12 @@ public class BalanceLoaderOperations : MonoBehaviour {
 			// a body that does not parse falls back like a failed request.
 			try
 			{
-            XmlDocument charXML = new XmlDocument();
+            XmlDocument balanceXml = new XmlDocument();
             // A null resolver stops the parser from fetching external DTDs or entities named in
             // downloaded text.
-            charXML.XmlResolver = null;
-            charXML.LoadXml(www.text);
-            parseData(charXML);
+            balanceXml.XmlResolver = null;
+            balanceXml.LoadXml(www.text);
+            parseData(balanceXml);
 			Configuration.remoteBalance(www.text);
 			}
 			catch (Exception e)
@@ -52,18 +52,18 @@ public class BalanceLoaderOperations : MonoBehaviour {
 
     private void loadLocalXml()
     {
-        XmlDocument charXml = new XmlDocument();
-        charXml.XmlResolver = null;
+        XmlDocument balanceXml = new XmlDocument();
+        balanceXml.XmlResolver = null;
 		// A saved server copy takes priority over the bundled asset; the bundled one is used only
 		// when nothing was ever saved.
 		if(Configuration.remoteBalance()!=String.Empty){
 			print("loading saved REMOTE BALANCE");
-			charXml.LoadXml(Configuration.remoteBalance());
+			balanceXml.LoadXml(Configuration.remoteBalance());
 		}else{
 			print("loading local balance XML");
-	        charXml.LoadXml(xmlData.text);
+	        balanceXml.LoadXml(xmlData.text);
 		}
-        parseData(charXml);
+        parseData(balanceXml);
     }
 
     /// <summary>
@@ -96,19 +96,19 @@ public class BalanceLoaderOperations : MonoBehaviour {
         // their previous value.
         foreach (XmlNode node in xmlDoc.SelectNodes("balanceData/store/product"))
         {
-            ProductIds.VALUES[node.Attributes.GetNamedItem("id").Value.ToString()] = int.Parse(node.InnerText.ToString());
+            ProductIds.VALUES[node.Attributes.GetNamedItem("id").Value] = int.Parse(node.InnerText);
         }
 
         Upgrades.COEF = int.Parse(xmlDoc.SelectSingleNode("balanceData/upgradePriceCoef").InnerText);
         foreach (XmlNode node in xmlDoc.SelectNodes("balanceData/upgrades/upgrade"))
         {
-            Upgrades.PRICE_BASE[node.Attributes.GetNamedItem("id").Value.ToString()] = int.Parse(node.SelectSingleNode("basePrice").InnerText.ToString());
+            Upgrades.PRICE_BASE[node.Attributes.GetNamedItem("id").Value] = int.Parse(node.SelectSingleNode("basePrice").InnerText);
 
             // reqLevel is optional; upgrades without it keep whatever required level was already
             // set.
             if (node.SelectSingleNode("reqLevel") != null)
             {
-                Upgrades.REQUIRED_LEVEL[node.Attributes.GetNamedItem("id").Value.ToString()] = int.Parse(node.SelectSingleNode("reqLevel").InnerText.ToString());   
+                Upgrades.REQUIRED_LEVEL[node.Attributes.GetNamedItem("id").Value] = int.Parse(node.SelectSingleNode("reqLevel").InnerText);   
             }         
         }
 
@@ -131,34 +131,25 @@ public class BalanceLoaderOperations : MonoBehaviour {
         MistController.BASE_MIST_TIME = int.Parse(xmlDoc.SelectSingleNode("balanceData/baseMistTime").InnerText);
 
         foreach (XmlNode node in xmlDoc.SelectNodes("balanceData/characters/character")) {
-            string _key = node.Attributes.GetNamedItem("id").Value;
             // Characters are only updated, never created: the id must already exist in
             // CharacterData.BUGS_DATA or the cast result is null and the writes throw.
-            Hashtable charData = (Hashtable)CharacterData.BUGS_DATA[_key];
+            Hashtable charData = (Hashtable)CharacterData.BUGS_DATA[node.Attributes.GetNamedItem("id").Value];
 
 
-            string _name = node.SelectSingleNode("name").InnerText;
-            
-            charData["name"] = _name;
+            charData["name"] = node.SelectSingleNode("name").InnerText;
 
-            string _currency = node.SelectSingleNode("currency").InnerText;
-            charData["currency"] = _currency;
+            charData["currency"] = node.SelectSingleNode("currency").InnerText;
 
-            int _price = int.Parse(node.SelectSingleNode("price").InnerText);
-            charData["price"] = _price;
+            charData["price"] = int.Parse(node.SelectSingleNode("price").InnerText);
 
-            int _levelReq = int.Parse(node.SelectSingleNode("levelReq").InnerText);
-            charData["levelReq"] = _levelReq;
+            charData["levelReq"] = int.Parse(node.SelectSingleNode("levelReq").InnerText);
 
-            int _bonusMagnet = int.Parse(node.SelectSingleNode("bonusMagnet").InnerText);
-            charData["bonusMagnet"] = _bonusMagnet;
+            charData["bonusMagnet"] = int.Parse(node.SelectSingleNode("bonusMagnet").InnerText);
 
-            int _bonusFlash = int.Parse(node.SelectSingleNode("bonusFlash").InnerText);
-            charData["bonusFlash"] = _bonusFlash;
+            charData["bonusFlash"] = int.Parse(node.SelectSingleNode("bonusFlash").InnerText);
 
             // Only the exact lowercase text "true" unlocks; "True" or "1" count as false.
-            bool _unlockedDefault = node.SelectSingleNode("unlockedDefault").InnerText == "true" ? true : false;
-            charData["unlockedDefault"] = _unlockedDefault;
+            charData["unlockedDefault"] = node.SelectSingleNode("unlockedDefault").InnerText == "true";
 
            
         }

@@ -19,17 +19,17 @@ public class BonusSystem : MonoBehaviour {
 	private void willShowBonus(){
 		// Seconds from Utils.getTimeStamp, cast to int.
 		int now 	= (int)Utils.getTimeStamp(DateTime.Now);
-		int one 	= Configuration.bonusTimestamp() + 24 * 60 * 60;
-		int two 	= Configuration.bonusTimestamp() + 48 * 60 * 60;
+		int oneDayLater 	= Configuration.bonusTimestamp() + 24 * 60 * 60;
+		int twoDaysLater 	= Configuration.bonusTimestamp() + 48 * 60 * 60;
 
 
 		// Up to 24h after the stored time: no bonus; between 24h and 48h: bonus; 48h or more:
 		// reset.
-		if(now <= one){
+		if(now <= oneDayLater){
 			bonusState = BonusState.NO_MELONS_YET;
-		}else if(now > one && now < two){
+		}else if(now > oneDayLater && now < twoDaysLater){
 			bonusState = BonusState.GET_MELONS;
-		}else if(now >= two){
+		}else if(now >= twoDaysLater){
 			bonusState = BonusState.RESET;
 		}
 	}

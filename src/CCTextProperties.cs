@@ -23,7 +23,6 @@ public class CCTextProperties : MonoBehaviour {
         
         string prop;
         Color color;
-        int i = 0;
 
         // Each material has only one of the two colors changed: the shadow color if it has one,
         // otherwise the outline color.
@@ -103,8 +102,7 @@ public class CCTextProperties : MonoBehaviour {
         // Ignored while the continuous fade runs, so the two tweens never compete.
         if (!continuousTweeningAlpha) {
 			
-            Color col = textField.Color;            
-            float currentAlpha = col.a;
+            float currentAlpha = textField.Color.a;
 
 			var tweenParams = new Hashtable{						
 				{"ignoretimescale", true},

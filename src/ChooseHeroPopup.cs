@@ -102,7 +102,7 @@ public class ChooseHeroPopup : MonoBehaviour
 	/// </summary>
 	private void calcUpgradesCount() 
 	{
-		int upgradesCount = 0;
+		int count = 0;
 		for(int i = 0; i < Upgrades.UPGRADE_IDS.Length; i++)
 		{
 			int reqLevelUpgrade = (int)Upgrades.REQUIRED_LEVEL[Upgrades.UPGRADE_IDS[i]];
@@ -117,13 +117,13 @@ public class ChooseHeroPopup : MonoBehaviour
 					int totalPrice = priceBase + (priceBase*(lvlUpgrade+1) + priceBase * Upgrades.COEF) * lvlUpgrade;
 					if(Configuration.cherries() >= totalPrice)
 					{
-						upgradesCount++;
+						count++;
 					}
 				}
 			}
 		}
-		this.upgradesCountText.Text = upgradesCount.ToString();
-		if(upgradesCount == 0)
+		this.upgradesCountText.Text = count.ToString();
+		if(count == 0)
 		{
 			// Stops the pulse loop before hiding, since startScaleUp and startScaleDown call each
 			// other forever.

@@ -30,8 +30,6 @@ public class CoinButton : MonoBehaviour {
 	}
 	
 	private void rotateCoin () {
-		GameObject gameObject = coinObject;
-		
 		Hashtable args = new Hashtable();
 		args.Add("time", 3f);
 		// RotateBy counts whole turns, so 1 means one full revolution every 3 seconds, looping.
@@ -39,7 +37,7 @@ public class CoinButton : MonoBehaviour {
 		args.Add("easeType", "linear");
 		args.Add("loopType", "loop");
 		
-		iTween.RotateBy(gameObject, args);
+		iTween.RotateBy(coinObject, args);
 	}
 	
 	/// <summary>

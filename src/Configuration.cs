@@ -507,11 +507,11 @@ public class Configuration : MonoBehaviour
     /*********************************************
     // get id with ISO 639-1
     **********************************************/
-    public static string getCountryId(SystemLanguage country) {
+    public static string getCountryId(SystemLanguage language) {
         // Despite the name, this maps the system language to a short language code.
         string id = string.Empty;
 
-        switch (country) {
+        switch (language) {
             case SystemLanguage.Afrikaans:          //Afrikaans	af
                 id = "af";
                 break;

@@ -184,8 +184,7 @@ public class CursorUtils : MonoBehaviour {
     {
         // The z value is the depth in front of the camera. For example, distFromCam 10 gives a
         // point 10 units along the view direction under the cursor.
-        Vector3 hitPosition = cam.ScreenToWorldPoint(new Vector3(cursorPosition.x, cursorPosition.y, distFromCam));
-        return hitPosition;
+        return cam.ScreenToWorldPoint(new Vector3(cursorPosition.x, cursorPosition.y, distFromCam));
     }
 
     /// <summary>
@@ -193,8 +192,7 @@ public class CursorUtils : MonoBehaviour {
     /// </summary>
     public static Vector3 cursorPosition3D(float distFromCam)
     {
-        Vector3 hitPosition = Camera.main.ScreenToWorldPoint(new Vector3(cursorPosition.x, cursorPosition.y, distFromCam));
-        return hitPosition;
+        return Camera.main.ScreenToWorldPoint(new Vector3(cursorPosition.x, cursorPosition.y, distFromCam));
     }
 
     /// <summary>
@@ -204,8 +202,7 @@ public class CursorUtils : MonoBehaviour {
     {
         // This uses the straight-line distance to the object rather than depth along the view
         // axis, so objects off-centre map slightly nearer the camera than they are.
-        Vector3 hitPosition = cam.ScreenToWorldPoint(new Vector3(cursorPosition.x, cursorPosition.y, distanceFromCam(obj,cam)));
-        return hitPosition;
+        return cam.ScreenToWorldPoint(new Vector3(cursorPosition.x, cursorPosition.y, distanceFromCam(obj,cam)));
     }
 
     /// <summary>
@@ -213,8 +210,7 @@ public class CursorUtils : MonoBehaviour {
     /// </summary>
     public static Vector3 cursorPosition3D(GameObject obj)
     {
-        Vector3 hitPosition = Camera.main.ScreenToWorldPoint(new Vector3(cursorPosition.x, cursorPosition.y, distanceFromCam(obj, Camera.main)));
-        return hitPosition;
+        return Camera.main.ScreenToWorldPoint(new Vector3(cursorPosition.x, cursorPosition.y, distanceFromCam(obj, Camera.main)));
     }
 
 
@@ -222,14 +218,10 @@ public class CursorUtils : MonoBehaviour {
     /// This is the Euclidean distance between the two positions, not the camera-space depth.
     /// </summary>
     public static float distanceFromCam(GameObject obj, Camera cam) {
-        float dist;
-        dist  = Vector3.Distance(obj.transform.position, cam.transform.position);
-        return dist;
+        return Vector3.Distance(obj.transform.position, cam.transform.position);
     }
 
     public static float distanceFromCam(GameObject obj) {
-        float dist;
-        dist = Vector3.Distance(obj.transform.position, Camera.main.transform.position);
-        return dist;
+        return Vector3.Distance(obj.transform.position, Camera.main.transform.position);
     }
 }

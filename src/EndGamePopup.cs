@@ -170,37 +170,37 @@ public class EndGamePopup : MonoBehaviour
 		
 		Dictionary<string, string> longestDistanceByDist = new Dictionary<string, string> ();
 		// Distance is truncated to whole meters before bucketing, so 49.9 falls into "<50".
-		int longRunNoItem = (int)levelController.distancePassed;
+		int runDistance = (int)levelController.distancePassed;
 		string longestDistanceByDistStr;
-		if(longRunNoItem < 50)
+		if(runDistance < 50)
 		{
 			longestDistanceByDistStr = "<50";
 		}
-		else if(longRunNoItem >= 50 && longRunNoItem < 100)
+		else if(runDistance >= 50 && runDistance < 100)
 		{
 			longestDistanceByDistStr = "50-100";
 		}
-		else if(longRunNoItem >= 100 && longRunNoItem < 200)
+		else if(runDistance >= 100 && runDistance < 200)
 		{
 			longestDistanceByDistStr = "100-200";
 		}
-		else if(longRunNoItem >= 200 && longRunNoItem < 500)
+		else if(runDistance >= 200 && runDistance < 500)
 		{
 			longestDistanceByDistStr = "200-500";
 		}
-		else if(longRunNoItem >= 500 && longRunNoItem < 1000)
+		else if(runDistance >= 500 && runDistance < 1000)
 		{
 			longestDistanceByDistStr = "500-1000";
 		}
-		else if(longRunNoItem >= 1000 && longRunNoItem < 2000)
+		else if(runDistance >= 1000 && runDistance < 2000)
 		{
 			longestDistanceByDistStr = "1000-2000";
 		}
-		else if(longRunNoItem >= 2000 && longRunNoItem < 5000)
+		else if(runDistance >= 2000 && runDistance < 5000)
 		{
 			longestDistanceByDistStr = "2000-5000";
 		}
-		else if(longRunNoItem >= 5000)
+		else if(runDistance >= 5000)
 		{
 			longestDistanceByDistStr = "5000+";
 		}
@@ -273,9 +273,6 @@ public class EndGamePopup : MonoBehaviour
 	private void createCharacter()
 	{
         string currentCharacterId = Configuration.currentCharacterId();
-		
-		// Cast result is unused, but an unknown id still throws here before the switch runs.
-		Hashtable currentCharacter = (Hashtable)CharacterData.BUGS_DATA[ currentCharacterId ];
 
         switch(currentCharacterId)
         {
@@ -443,9 +440,9 @@ public class EndGamePopup : MonoBehaviour
 		
 		StartCoroutine( sendShare() );
 
-		Dictionary<string, string> sessionHudDict = new Dictionary<string, string>();
-		sessionHudDict[ FlurryEvents.SHARE_SUMMARY ] = "Count";
-		FlurryAndroid.logEvent( FlurryEvents.SHARE_CLICK, sessionHudDict );
+		Dictionary<string, string> shareSummaryDict = new Dictionary<string, string>();
+		shareSummaryDict[ FlurryEvents.SHARE_SUMMARY ] = "Count";
+		FlurryAndroid.logEvent( FlurryEvents.SHARE_CLICK, shareSummaryDict );
 	}
 
 	private IEnumerator sendShare()

@@ -81,14 +81,14 @@ public class FriendScore : MonoBehaviour
         if(AchievementsAndScoresOperations.instance.loadedScores!=null){
             if (AchievementsAndScoresOperations.instance.loadedScores.Count > 0)
             {
-                GPGScore ss;
+                GPGScore entry;
                 int index = -1;
                 // Scans from the end of the list, so the list must be sorted highest first for
                 // this to find the closest higher score.
                 for (int i = AchievementsAndScoresOperations.instance.loadedScores.Count - 1; i >= 0; i--)
                 {
-                    ss = AchievementsAndScoresOperations.instance.loadedScores[i];
-                    if ( (int)ss.value > myCurrentScore)
+                    entry = AchievementsAndScoresOperations.instance.loadedScores[i];
+                    if ( (int)entry.value > myCurrentScore)
                     {
                         index = i;
                         break;
@@ -100,22 +100,22 @@ public class FriendScore : MonoBehaviour
                 if (index != -1)
                 {
                     this.gameObject.SetActive(true);
-                    ss = AchievementsAndScoresOperations.instance.loadedScores[index];
-                    currentFriendScore = (int)ss.value;
+                    entry = AchievementsAndScoresOperations.instance.loadedScores[index];
+                    currentFriendScore = (int)entry.value;
                     Debug.Log(currentFriendScore);
 
-                    if (string.IsNullOrEmpty(ss.avatarUrl))
+                    if (string.IsNullOrEmpty(entry.avatarUrl))
                     {
                         avatar.renderer.material.mainTexture = emptyAvatar;
                     }
                     else
                     {
-                        PlayGameServices.loadProfileImageForUri(ss.avatarUrl);
+                        PlayGameServices.loadProfileImageForUri(entry.avatarUrl);
                     }
 
                     // Shows the target's full score at first; later updates replace it with the
                     // remaining gap.
-                    score.Text = ss.value.ToString();
+                    score.Text = entry.value.ToString();
             
                     iAmTopScore = false;
                 }

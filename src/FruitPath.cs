@@ -11,8 +11,7 @@ public class FruitPath : MonoBehaviour {
 		fruitPoints = new FruitPoint[transform.childCount];
 		int counter = 0;
 		foreach (Transform pt in transform) {
-			FruitPoint cfp = pt.gameObject.GetComponent<FruitPoint>();
-			fruitPoints[counter] = cfp;
+			fruitPoints[counter] = pt.gameObject.GetComponent<FruitPoint>();
 			counter++;
 		}
 	}

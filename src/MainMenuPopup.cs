@@ -133,9 +133,9 @@ public class MainMenuPopup : MonoBehaviour
 			Hashtable charData = (Hashtable) CharacterData.BUGS_DATA[CharacterData.BUGS_IDS[i]];
 			
 			// A missing "unlockedDefault" entry makes this unboxing cast throw.
-			bool buyable		= Configuration.unlockedCharacter(CharacterData.BUGS_IDS[i]) || (bool) charData["unlockedDefault"];
+			bool unlocked		= Configuration.unlockedCharacter(CharacterData.BUGS_IDS[i]) || (bool) charData["unlockedDefault"];
 			
-			if (!buyable) {
+			if (!unlocked) {
 				lockedCount ++;
 			}
 		}

@@ -188,33 +188,33 @@ public class Module : MonoBehaviour {
 		
 		do {
 			int sel = Random.Range(0,fruitPaths.Length);
-			int daCherries = Random.Range(MIN_CHERRY, MAX_CHERRY + 1);
+			int runLength = Random.Range(MIN_CHERRY, MAX_CHERRY + 1);
 			bool cluster = Random.Range(0,2) == 1;
 			
 			// The last run is cut short at the end of the slots. With 12 slots, 8 left and a roll
 			// of 9, only 8 are filled.
-			for (int mc = 0, i = Mathf.Min(fruitPaths[0].getFruitPoints().Length - currentIdx, daCherries); mc < i; mc++) {
+			for (int mc = 0, slotsToFill = Mathf.Min(fruitPaths[0].getFruitPoints().Length - currentIdx, runLength); mc < slotsToFill; mc++) {
 				// Null or dummy slots are left empty, but the index still moves past them.
 				if (cluster && fruitPaths[sel].getFruitPoints()[currentIdx] != null && !fruitPaths[sel].getFruitPoints()[currentIdx].isDummy) {
 					bool yellowCherry = Random.Range(0,2) == 1;
-					GameObject camm ;
+					GameObject cherry ;
 					// Yellow fruit starts earlier with each upgrade level, lowered by the upgrade
 					// step for each level.
 					if (yellowCherry && currentDistance > Configuration.DISTANCE_BEFORE_YELLOW - (Configuration.upgrade("yellowCherryStart") * PowerUp.UPDATE_DISTANCE_BEFORE_YELLOW)) {
 					 	 // A small random offset on the x and z axes keeps fruit from lining up
 					 	 // exactly.
-					 	 camm = Instantiate(Prefabs.instance.yellowCherryPrefab, 
+					 	 cherry = Instantiate(Prefabs.instance.yellowCherryPrefab, 
 							 	fruitPaths[sel].getFruitPoints()[currentIdx].getPosition() + new Vector3(Random.Range(-0.01f, 0.01f), 0, Random.Range(-0.01f, 0.01f)),
 							 	fruitPaths[sel].getFruitPoints()[currentIdx].getRotation())
 							 as GameObject;
 					} else {
-						camm = Instantiate(Prefabs.instance.redCherryPrefab, 
+						cherry = Instantiate(Prefabs.instance.redCherryPrefab, 
 							 	fruitPaths[sel].getFruitPoints()[currentIdx].getPosition() + new Vector3(Random.Range(-0.01f, 0.01f), 0, Random.Range(-0.01f, 0.01f)),
 							 	fruitPaths[sel].getFruitPoints()[currentIdx].getRotation())
 							 as GameObject;
 					}
 							 
-					cherries[currentIdx] = camm;
+					cherries[currentIdx] = cherry;
 				}
 				
 				currentIdx++;
@@ -253,15 +253,15 @@ public class Module : MonoBehaviour {
 		foreach (Transform oi in obstaclePositionsObj.transform) {
 			if (numberOfObstacle > 0 && obstaclesPrefabs.Length > 0) {
 				int sel = Random.Range(0, obstaclesPrefabs.Length);
-				GameObject sc = Instantiate(obstaclesPrefabs[sel], oi.position, oi.rotation) as GameObject;
+				GameObject obstacle = Instantiate(obstaclesPrefabs[sel], oi.position, oi.rotation) as GameObject;
 				
-				CollisionObject[] colls = sc.GetComponentsInChildren<CollisionObject>() ;
+				CollisionObject[] colls = obstacle.GetComponentsInChildren<CollisionObject>() ;
 				foreach (CollisionObject cod in colls) {
 					// Obstacles placed here are marked shieldable.
 					cod.shieldable = true ;
 				}
 				
-				obstacles[currentObstacleIdx] = sc;
+				obstacles[currentObstacleIdx] = obstacle;
 				numberOfObstacle--;
 				currentObstacleIdx++;
 			}
@@ -273,8 +273,7 @@ public class Module : MonoBehaviour {
 		// the previous section must have had none.
 		if (currentDistance > Configuration.DISTANCE_BEFORE_FIRST_POWERUP && (currentDistance - lastPowerUpDistance >= Configuration.DISTANCE_BEFORE_NEXT_POWERUP) && !(previousModuleHasPowerUp) && powerUpPositionObj.Length > 0) {
 			int nth = Random.Range(0, 100);
-			bool shouldPlacePowerUp = nth <= SHOULD_PLACE_POWER_UP ;
-			if (shouldPlacePowerUp) {
+			if (nth <= SHOULD_PLACE_POWER_UP) {
 				int sel = Random.Range(0,powerUpPositionObj.Length);
 				
 					string[] powerUpsArray = new string[]{"melon"
@@ -325,8 +324,7 @@ public class Module : MonoBehaviour {
 	private void generatePowerDowns() {
 		if (currentDistance > Configuration.DISTANCE_BEFORE_FIRST_POWERDOWN && (currentDistance - lastPowerDownDistance >= Configuration.DISTANCE_BEFORE_NEXT_POWERDOWN) && !(previousModuleHasPowerDown) && powerDownPositionObj.Length > 0) {
 			int nth = Random.Range(0, 100);
-			bool shouldPlacePowerDown = nth <= SHOULD_PLACE_POWER_DOWN ;
-			if (shouldPlacePowerDown) {
+			if (nth <= SHOULD_PLACE_POWER_DOWN) {
 				int sel = Random.Range(0,powerDownPositionObj.Length);
 				string[] powerDownsArray = new string[]{"mist", "drunken" };
 					int powerDownSel = Random.Range(0, powerDownsArray.Length);
@@ -361,8 +359,8 @@ public class Module : MonoBehaviour {
 	
 	public void setNextModulePosition(GameObject nmp) {
 		nextModulePosition = nmp ;
-		GameObject ggo = nextModuleCallback["target"] as GameObject ;
-		ggo.SendMessage(nextModuleCallback["function"] as string) ;
+		GameObject target = nextModuleCallback["target"] as GameObject ;
+		target.SendMessage(nextModuleCallback["function"] as string) ;
 	}
 	
 	

@@ -27,10 +27,10 @@ public class ModulePool : MonoBehaviour {
 		// Every prefab is created at startup, spaced 10 units apart on z, 200 units up.
 		GameObject[] availableModules = System.Array.ConvertAll<Object, GameObject>(Resources.LoadAll("Modules", typeof(GameObject)), o => (GameObject)o);
 		for (int i = 0; i < availableModules.Length; i++) {
-			GameObject camm = Instantiate(availableModules[i], new Vector3(0, 200, i*10) , Quaternion.identity) as GameObject;
+			GameObject module = Instantiate(availableModules[i], new Vector3(0, 200, i*10) , Quaternion.identity) as GameObject;
 			// The "(Clone)" suffix is removed so names match the ids used for lookup.
-			camm.name = camm.name.Replace("(Clone)", string.Empty);
-			pool.Add(camm);
+			module.name = module.name.Replace("(Clone)", string.Empty);
+			pool.Add(module);
 		}
 		
 		Resources.UnloadUnusedAssets();

@@ -15,8 +15,7 @@ public class Path : MonoBehaviour {
 		pathPoints = new PathPoint[transform.childCount];
 		int counter = 0;
 		foreach (Transform pt in transform) {
-			PathPoint cpp = pt.gameObject.GetComponent<PathPoint>();
-			pathPoints[counter] = cpp;
+			pathPoints[counter] = pt.gameObject.GetComponent<PathPoint>();
 			counter++;
 		}
 	}

@@ -9,8 +9,7 @@ public class PathTaken : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		if (other.tag == "Player") {
 			collider.enabled = false ;
-			Module ggg = transform.parent.gameObject.GetComponent<Module>() ;
-			ggg.setNextModulePosition(nextModulePosition) ;
+			transform.parent.gameObject.GetComponent<Module>().setNextModulePosition(nextModulePosition) ;
 		}
 	}
 	

@@ -9,7 +9,7 @@ public class PlayerPrefsProxy : MonoBehaviour
 
 	public static bool GetBool(string key)
 	{
-		return PlayerPrefs.GetInt(key) == 1 ? true : false;
+		return PlayerPrefs.GetInt(key) == 1;
 	}
 	
 	public static bool GetBool(string key, bool defaultValue)

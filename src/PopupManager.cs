@@ -382,7 +382,7 @@ public class PopupManager : MonoBehaviour
 	public void removePopup(GameObject go)
 	{
 		for (int i=0; i<popups.Count; i++) {
-			GameObject popup = popups[i] as GameObject;
+			GameObject popup = popups[i];
 			if (popup == go) {
 				Destroy(popup);
 				popups.RemoveAt(i);
@@ -404,7 +404,7 @@ public class PopupManager : MonoBehaviour
 		popupActive = false;
 
 		while (popups.Count > 0) {
-			GameObject go = popups[0] as GameObject;
+			GameObject go = popups[0];
 			Destroy(go);
 			popups.RemoveAt(0);
 		}

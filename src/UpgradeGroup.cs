@@ -26,10 +26,8 @@ public class UpgradeGroup : MonoBehaviour
 	
 	void Start() 
 	{
-        // This local shadows the CCText field, which is why the else branch writes
-        // this.requiredLevel.
-        int requiredLevel = (int)Upgrades.REQUIRED_LEVEL[id];
-        if(LevelUtils.getRealLevel() >= requiredLevel) 
+        int minLevel = (int)Upgrades.REQUIRED_LEVEL[id];
+        if(LevelUtils.getRealLevel() >= minLevel) 
         {
             basePrice = (int)Upgrades.PRICE_BASE[id];
             
@@ -54,10 +52,10 @@ public class UpgradeGroup : MonoBehaviour
             priceIcon.SetActive(false);
             description.gameObject.SetActive(false);
             
-            this.requiredLevel.gameObject.SetActive(true);
-            this.requiredLevel.Font = FontLocalizer.getFont();
-            this.requiredLevel.renderer.materials = new Material[] { FontLocalizer.getSmooth() };
-            this.requiredLevel.Text = Localizer.getString("upgradeDesc_requiredLevel", new string[] { requiredLevel.ToString() });
+            requiredLevel.gameObject.SetActive(true);
+            requiredLevel.Font = FontLocalizer.getFont();
+            requiredLevel.renderer.materials = new Material[] { FontLocalizer.getSmooth() };
+            requiredLevel.Text = Localizer.getString("upgradeDesc_requiredLevel", new string[] { minLevel.ToString() });
         }
 	}
 	

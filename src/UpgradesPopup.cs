@@ -61,8 +61,7 @@ public class UpgradesPopup : MonoBehaviour
         Configuration.lastScreen(FlurryEvents.SCREEN_UPGRADES);
         
         // A MenuAnimation must sit on the same object, or this throws.
-        MenuAnimation MA = gameObject.GetComponent<MenuAnimation>();
-        MA.startAnimation();
+        gameObject.GetComponent<MenuAnimation>().startAnimation();
     }
 
 	void Update() 

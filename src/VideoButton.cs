@@ -117,8 +117,7 @@ public class VideoButton : MonoBehaviour {
 		// Only differences between two of these timestamps are used, so the fixed epoch offset
 		// cancels out.
 		System.DateTime epochStart = new System.DateTime(1970, 1, 1, 8, 0, 0, System.DateTimeKind.Utc);
-		double timestamp = (System.DateTime.UtcNow - epochStart).TotalSeconds;
-		return timestamp;
+		return (System.DateTime.UtcNow - epochStart).TotalSeconds;
 	}
     
     void EnableButton()
